@@ -1,0 +1,4 @@
+using UnityEngine;
+using System.Security.Cryptography;
+using DrariNorClientDelegate;
+using NetParam;

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing beyond the base setup.
+/// </summary>
+public class ItemOption06 : ItemOptionBase {
+	public override void InitItemOption (TypeDef.ItemOptionData optionData)
+	{
+		base.InitItemOption (optionData);
+	}
+
+}
