@@ -125,7 +125,7 @@ public class GameUtil : MonoBehaviour {
 		return null;
 	}
 
-	static public T SafeInstantiate<T>(T original, bool bActive, GameObject parent = null) where T : Component {
+	static public T SafeInstantiate<T>(T original, bool bActive = true, GameObject parent = null) where T : Component {
 		if(original != null) {
 			T comp = (T)(Instantiate(original));
 			if(comp != null) {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using System;
+using Int32 = System.Int32;
 using System.Collections.Generic;
 using tallevex;
 

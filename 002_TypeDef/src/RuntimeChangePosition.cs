@@ -262,7 +262,7 @@ public class RuntimeChangePosition : MonoBehaviour {
 	}
 
 	// 시작위치, 도착위치, 스피드 지정해서 이동 시작
-	public void Play(Vector2 startPos, Vector2 targetPos, Vector2 speed, bool deactive, bool destroy) {
+	public void Play(Vector2 startPos, Vector2 targetPos, Vector2 speed, bool deactive = false, bool destroy = false) {
 		_thisTransform.position = new Vector3(startPos.x, startPos.y, _thisTransform.position.z);
 		_destPosition = targetPos;
 		_changePosSpeed = speed;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using System;
+using Boolean = System.Boolean;
 using System.Collections.Generic;
 using tallevex;
 

@@ -110,7 +110,8 @@ namespace TypeDef
 		STATE_CHANGING,
 		RESULT_CLEAR,
 		RESULT_FAIL,
-		PAUSE
+		PAUSE,
+		NONE
 	}
 	
 	public enum EHudTextType 

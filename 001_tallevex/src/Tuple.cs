@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+
+namespace tallevex
+{
+	/// <summary>
+	/// Read-only pair with value equality, so it can key a Dictionary.
+	/// </summary>
+	public class Tuple<T1, T2>
+	{
+		public T1 Item1 { get; private set; }
+		public T2 Item2 { get; private set; }
+
+		public Tuple(T1 item1, T2 item2)
+		{
+			Item1 = item1;
+			Item2 = item2;
+		}
+
+		public override bool Equals(object obj)
+		{
+			Tuple<T1, T2> other = obj as Tuple<T1, T2>;
+			return other != null
+				&& EqualityComparer<T1>.Default.Equals(Item1, other.Item1)
+				&& EqualityComparer<T2>.Default.Equals(Item2, other.Item2);
+		}
+
+		public override int GetHashCode()
+		{
+			return EqualityComparer<T1>.Default.GetHashCode(Item1) * 31 + EqualityComparer<T2>.Default.GetHashCode(Item2);
+		}
+	}
+
+	public static class Tuple
+	{
+		public static Tuple<T1, T2> Create<T1, T2>(T1 item1, T2 item2)
+		{
+			return new Tuple<T1, T2>(item1, item2);
+		}
+	}
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Leader of a stage's monsters.
+/// </summary>
+public class LeaderMonster : MonsterBase {
+}

@@ -1,0 +1,69 @@
+// Stand-in for the Unity engine: Input (touches and keys fed by Host for the next frame) and Screen.
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public enum TouchPhase {
+		Began,
+		Moved,
+		Stationary,
+		Ended,
+		Canceled
+	}
+
+	public struct Touch {
+		public Touch(int fingerId, Vector2 position, TouchPhase phase, Vector2 deltaPosition = default(Vector2)) {
+			this.fingerId = fingerId;
+			this.position = position;
+			this.phase = phase;
+			this.deltaPosition = deltaPosition;
+		}
+
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum KeyCode {
+		None = 0,
+		Backspace = 8,
+		Tab = 9,
+		Return = 13,
+		Escape = 27,
+		Space = 32,
+		UpArrow = 273,
+		DownArrow = 274,
+		RightArrow = 275,
+		LeftArrow = 276
+	}
+
+	public static class Input {
+		internal static Touch[] current = new Touch[0], next = new Touch[0];
+		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), nextKeys = new HashSet<KeyCode>();
+
+		public static int touchCount { get { return current.Length; } }
+		public static Touch GetTouch(int index) { return current[index]; }
+		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
+		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+
+		// What Host set for this frame becomes current.
+		internal static void NextFrame() {
+			current = next;
+			keys = nextKeys;
+			next = new Touch[0];
+			nextKeys = new HashSet<KeyCode>();
+		}
+
+		internal static void Reset() {
+			current = next = new Touch[0];
+			keys = new HashSet<KeyCode>();
+			nextKeys = new HashSet<KeyCode>();
+		}
+	}
+
+	public static class Screen {
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
+	}
+}
