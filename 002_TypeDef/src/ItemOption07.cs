@@ -55,7 +55,7 @@ public class ItemOption07 : ItemOptionBase {
 		_currentCount = 0;
 		_invincibleCurCount = 0;
 		_character.OnPreCharacterDamage -= CharacterDamaged;
-		_character.unitTransform.localScale = Vector3.one;
+		_character.unitTransform.localScale = _charOriginScale;
 		GameUIScript.Instance.UpdateOptionCount ();
 	}
 
