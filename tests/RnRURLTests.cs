@@ -1,0 +1,9 @@
+using Xunit;
+
+public class RnRURLTests {
+	[Fact]
+	public void EndpointsResolveToTheServerRoots() {
+		Assert.Equal("https://gl.game.example/gBattle/setGuardianAll", RnRURL.guardianBattle.setGuardianAll);
+		Assert.Equal("http://data.game.example/fb/gl/GoogleInAppPaymentStore_GL.csv", RnRURL.store.inAppPaymentUrl);
+	}
+}
