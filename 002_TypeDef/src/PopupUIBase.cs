@@ -106,7 +106,7 @@ public abstract class PopupUIBase : MonoBehaviour
 			// hidden.
 			if(showCount == 0)
 			{
-				backGroundShowCount.Clear();
+				backGroundShowCount.Remove(_backGround);
 				_backGround.gameObject.SetActive(false);
 			}
 
