@@ -299,12 +299,11 @@ public class GBattleGuardianSettingUI : MonoBehaviour {
             _guardian.transform.localScale = Vector3.one;
             _guardian.PlayUnitAnim("Idle");
 
-            // On first view, tempSaveData is seeded with a shallow copy of the saved skill array,
-            // so its elements are still the saved SkillInfo objects. SaveCurrentSetting overwrites
-            // their fields and can therefore change the saved infos too.
+            // On first view, tempSaveData is seeded with a copy of the saved skill infos, so
+            // SaveCurrentSetting never writes into the saved ones.
             if(null == currentGuardian.tempSaveData) {
                 currentGuardian.tempSaveData = new TypeDef.GuardianInfo.TempSaveData();
-                currentGuardian.tempSaveData.skillInfos = (TypeDef.GuardianInfo.SkillInfo[])currentGuardian.skillInfos.Clone();
+                currentGuardian.tempSaveData.skillInfos = System.Array.ConvertAll(currentGuardian.skillInfos, s => (null == s) ? null : new TypeDef.GuardianInfo.SkillInfo { skillID = s.skillID, condition1 = s.condition1, condition2 = s.condition2, useDropObject = s.useDropObject });
                 currentGuardian.tempSaveData.dropObject = currentGuardian.dropObject;
             }
 

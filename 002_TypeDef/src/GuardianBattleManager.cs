@@ -14,7 +14,8 @@ public class GuardianBattleManager : SingletonBase<GuardianBattleManager> {
 	public List<TypeDef.GuardianInfo> guardianInven { get; set; } = new List<TypeDef.GuardianInfo>();
 	public BetterList<string> ownDropObjectIDList { get; set; } = new BetterList<string>();
 
-	public TypeDef.GuardianInfo selectedGuardian { get; set; }
+	// The defender: the owned guardian of the saved selectedGuardianUID (null when none).
+	public TypeDef.GuardianInfo selectedGuardian { get { return guardianInven.Find(g => g.itemUID == selectedGuardianUID); } }
 	public string selectedGuardianUID { get; set; }
 	public TypeDef.MelodyBallInfo selectedMelodyBall { get; set; }
 	public TableDataDef.GuardianBattleStageData selectedGBattleStage { get; set; }
@@ -50,32 +51,15 @@ public class GuardianBattleManager : SingletonBase<GuardianBattleManager> {
 	}
 
 	/// <summary>
-	/// After a successful save the pending setup becomes the live one. The temporary save is then
-	/// a fresh copy of it (nothing pending), since the setting panel reads tempSaveData without a
-	/// null check.
+	/// After a successful save the live setup takes a copy of the pending one (tempSaveData). The
+	/// temporary save stays as the setting panel's working copy (the panel reads it without a null
+	/// check), now with nothing pending.
 	/// </summary>
 	public void GuardianTempDataSaved() {
 		foreach (TypeDef.GuardianInfo info in guardianInven) {
 			if (null != info.tempSaveData) {
-				info.skillInfos = info.tempSaveData.skillInfos;
+				info.skillInfos = System.Array.ConvertAll(info.tempSaveData.skillInfos, s => (null == s) ? null : new TypeDef.GuardianInfo.SkillInfo { skillID = s.skillID, condition1 = s.condition1, condition2 = s.condition2, useDropObject = s.useDropObject });
 				info.dropObject = info.tempSaveData.dropObject;
-
-				TypeDef.GuardianInfo.TempSaveData saved = new TypeDef.GuardianInfo.TempSaveData();
-				saved.dropObject = info.dropObject;
-				if (null != info.skillInfos) {
-					saved.skillInfos = new TypeDef.GuardianInfo.SkillInfo[info.skillInfos.Length];
-					for (int i = 0; i < info.skillInfos.Length; i++) {
-						TypeDef.GuardianInfo.SkillInfo src = info.skillInfos[i];
-						if (null != src) {
-							saved.skillInfos[i] = new TypeDef.GuardianInfo.SkillInfo();
-							saved.skillInfos[i].skillID = src.skillID;
-							saved.skillInfos[i].condition1 = src.condition1;
-							saved.skillInfos[i].condition2 = src.condition2;
-							saved.skillInfos[i].useDropObject = src.useDropObject;
-						}
-					}
-				}
-				info.tempSaveData = saved;
 			}
 		}
 	}
