@@ -252,7 +252,7 @@ public class NoteTests : SceneTest {
 		Frames(1, Dt);
 		Assert.Equal(new[] { R.GREAT }, results);
 		Assert.Equal(0f, band.dimensions.x);
-		Assert.False(holdEffect.isPlaying);
+		Assert.False(holdEffect.isPlaying || character.isCharging);
 		Touch(Up, TouchPhase.Ended);
 		Assert.Equal(new[] { R.GREAT }, results);
 	}

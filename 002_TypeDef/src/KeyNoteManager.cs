@@ -136,8 +136,8 @@ public class KeyNoteManager : MonoBehaviour {
 	}
 
 	public void NoteFinished(KeyNote keyNote, TypeDef.ENoteResult result) {
-		// A held note that ends stops the hold effect.
-		if(_pressingKeyNotes.Remove(keyNote) && keyNote.isHold) { _holdEffect.Stop(); }
+		// A held note that ends stops the hold effect and the charge.
+		if(_pressingKeyNotes.Remove(keyNote) && keyNote.isHold) { NoteHoldStop(keyNote.noteTransform.position); }
 		if(OnCheckedNoteResult != null) { OnCheckedNoteResult(result); }
 	}
 
