@@ -35,17 +35,15 @@ public class MonsterBase : UnitBase {
 	}
 
 	/// <summary>
-	/// Puts the monster at startPos and moves it in x to targetPos.x over time seconds (at once for 0).
-	/// The flags, appear type and appear position (visual variants) are not used.
+	/// Puts the monster at startPos and moves it in x to targetPos.x over time seconds; a time of 0
+	/// (the NORMAL appear type) walks it there at GameSetting's defaultMonSpeed. The flags, appear type
+	/// and appear position (visual variants) are not used.
 	/// </summary>
 	public void Appearance(Vector3 startPos, Vector2 targetPos, float time, bool flag1, bool flag2, TypeDef.EMonsterAppearType appearType, Vector3 appearPos) {
 		_appearStartX = startPos.x;
 		_appearTargetX = targetPos.x;
-		_appearTime = time;
+		_appearTime = time > 0f ? time : Mathf.Abs(targetPos.x - startPos.x) / GameSetting.Instance.defaultMonSpeed;
 		_appearElapsed = 0f;
-		if(time <= 0f) {
-			startPos.x = targetPos.x;
-		}
 		unitTransform.position = startPos;
 	}
 
