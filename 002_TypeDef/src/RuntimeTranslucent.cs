@@ -59,10 +59,9 @@ public class RuntimeTranslucent : MonoBehaviour {
 	void OnEnable() {
 		// 활성화되면 자동으로 재생
 		if (_playAutomatically && !Mathf.Approximately(_translucentSpeed, 0f)) {
-			// A positive speed here means fade to 0 starting from 1; a negative speed means fade
-			// to 1 starting from 0. The sign meaning is the reverse of
-			// TranslucentOut/TranslucentIn.
-			_targetAlpha = (_translucentSpeed > 0f ? 0f : 1f);
+			// A positive speed fades in from 0 to 1, a negative one out from 1 to 0, as in
+			// TranslucentIn/TranslucentOut.
+			_targetAlpha = (_translucentSpeed > 0f ? 1f : 0f);
 			SetAlpha(_targetAlpha == 0f ? 1f : 0f);
 			_playing = true;
 
