@@ -584,7 +584,7 @@ public class GameUtil : MonoBehaviour {
 			black_effect = _uiLayerEffect;
 		}
 
-		black_effect.color = Color.black;
+		black_effect.color = new Color(0f, 0f, 0f, black_effect.alpha);
 		black_effect.gameObject.SetActive(true);
 
 		if(fade) {
@@ -595,6 +595,9 @@ public class GameUtil : MonoBehaviour {
 		else {
 			black_effect.gameObject.SetActive(false);
 			PlayerCharacter.Instance.character.gameObject.layer = LayerMask.NameToLayer("DRARINOR_Unit");
+			// As at the end of a fade, the overlay is no longer black.
+			_stageLayerBlack = _stageLayerBlack && type != EScreenEffectLayer.STAGE_LAYER;
+			_uiLayerBlack = _uiLayerBlack && type != EScreenEffectLayer.UI_LAYER;
 		}
 
 		return null;
