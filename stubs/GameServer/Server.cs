@@ -37,8 +37,6 @@ namespace GameServer {
 			int amount = int.Parse(cost.Substring(1));
 			int money;
 			balance.TryGetValue(currency, out money);
-			if (amount <= 0)
-				return Error("INVALID_COST");
 			if (money < amount)
 				return Error("NOT_ENOUGH_MONEY");
 
