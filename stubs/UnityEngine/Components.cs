@@ -14,22 +14,13 @@ namespace UnityEngine {
 			}
 		}
 
-		[field: SerializeField] public bool orthographic { get; set; }
 		[field: SerializeField] public float orthographicSize { get; set; } = 5f;
-
-		public float aspect { get { return Screen.width / (float)Screen.height; } }
 
 		// Orthographic mapping: the screen centre is the camera position, the screen height spans 2 * orthographicSize.
 		public Vector3 ScreenToWorldPoint(Vector3 position) {
 			float unit = 2f * orthographicSize / Screen.height;
 			Vector3 local = new Vector3((position.x - Screen.width * 0.5f) * unit, (position.y - Screen.height * 0.5f) * unit, position.z);
 			return transform.position + transform.rotation * local;
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position) {
-			float unit = 2f * orthographicSize / Screen.height;
-			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			return new Vector3(local.x / unit + Screen.width * 0.5f, local.y / unit + Screen.height * 0.5f, local.z);
 		}
 	}
 
@@ -76,7 +67,6 @@ namespace UnityEngine {
 
 	// No simulation: moves are applied to the transform at once.
 	public sealed class Rigidbody : Component {
-		[field: SerializeField] public bool isKinematic { get; set; }
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }

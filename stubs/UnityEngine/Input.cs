@@ -45,7 +45,6 @@ namespace UnityEngine {
 		public static Touch GetTouch(int index) { return current[index]; }
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 
 		// What Host set for this frame becomes current.
 		internal static void NextFrame() {

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine {
 	public static class Time {
-		internal static double now, real;
+		internal static double now;
 
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get; private set; }
@@ -11,7 +11,6 @@ namespace UnityEngine {
 		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get { return (float)real; } }
 
 		internal static void Advance(float unscaled) {
 			frameCount++;
@@ -19,11 +18,10 @@ namespace UnityEngine {
 			deltaTime = unscaled * timeScale;
 			smoothDeltaTime = frameCount == 1 ? deltaTime : smoothDeltaTime + (deltaTime - smoothDeltaTime) * 0.2f;
 			now += deltaTime;
-			real += unscaled;
 		}
 
 		internal static void Reset() {
-			now = real = 0.0;
+			now = 0.0;
 			deltaTime = smoothDeltaTime = unscaledDeltaTime = 0f;
 			timeScale = 1f;
 			frameCount = 0;
@@ -32,7 +30,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 }
