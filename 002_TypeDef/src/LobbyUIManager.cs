@@ -14,7 +14,6 @@ public class LobbyUIManager : MonoBehaviour {
 	public AudioClip selectListItemSound { get { return _selectListItemSound; } }
 
 	[SerializeField] private GameObject _readyPanel;
-	public GameObject readyPanel { get { return _readyPanel; } }
 
 	public TypeDef.ELobbyState lobbyState { get; private set; }
 

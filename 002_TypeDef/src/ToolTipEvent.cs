@@ -20,7 +20,7 @@ public class ToolTipEvent : MonoBehaviour {
 	}
 
 	// NGUI press message.
-	public void OnPress(bool isPressed) {
+	void OnPress(bool isPressed) {
 		_toolTip.SetActive(isPressed);
 	}
 }

@@ -7,10 +7,8 @@ using UnityEngine;
 public class TopmostUI : MonoBehaviour {
 
 	[SerializeField] private PopUpDialogue _popUpDialogue;
-	public PopUpDialogue popUpDialogue { get { return _popUpDialogue; } }
 
 	[SerializeField] private LobbyToolTip _lobbyToolTip;
-	public LobbyToolTip lobbyToolTip { get { return _lobbyToolTip; } }
 
 	// One atlas per TypeDef.ELanguageType.
 	[SerializeField] private UIAtlas[] _languageAtlas;
