@@ -78,11 +78,7 @@ public class AudioManager : SingletonBase<AudioManager> {
 
 	IEnumerator ChangeBGM(AudioClip bgm, bool fadeout, bool fadein, float volume) {
 		if(fadeout && _bgmSource.isPlaying) {
-			while(_bgmFade > 0f) {
-				yield return null;
-				_bgmFade = Mathf.MoveTowards(_bgmFade, 0f, Time.deltaTime / _bgmFadeTime);
-				ApplyBGMVolume();
-			}
+			yield return FadeOutStopBGM(true, _bgmFadeTime);
 		}
 		_bgmSource.Stop();
 		_bgmSource.clip = bgm;
@@ -159,8 +155,7 @@ public class AudioManager : SingletonBase<AudioManager> {
 
 	public void AndroidLoadSound(AudioData[] audioDatas) {
 		foreach(AudioData audioData in audioDatas) {
-			// Unity never leaves a serialized AudioData or its array null; a scene built in code may.
-			if(audioData != null && audioData.audioClips != null) { AndroidLoadSound(false, audioData.audioClips); }
+			AndroidLoadSound(false, audioData.audioClips);
 		}
 	}
 

@@ -54,7 +54,7 @@ namespace UnityEngine {
 		// Awake and OnEnable run at once when the object is active.
 		public Component AddComponent(Type componentType) {
 			Component c = (Component)Activator.CreateInstance(componentType, true);
-			Cloner.EmptyCollections(c);
+			Cloner.FillSerialized(c);
 			Attach(c);
 			c.Refresh();
 			return c;

@@ -138,21 +138,42 @@ namespace UnityEngine {
 		}
 
 		// Serialized fields: public ones without [NonSerialized], and [SerializeField] ones, on the whole hierarchy.
-		static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth) {
-			for (Type t = src.GetType(); t != typeof(Object) && t != typeof(object); t = t.BaseType)
+		static IEnumerable<FieldInfo> SerializedFields(Type type) {
+			for (Type t = type; t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
 					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
-						f.SetValue(dst, Copy(f.GetValue(src), map, depth));
+						yield return f;
 		}
 
-		// As the serializer does, a new component's serialized arrays and lists are empty, never null.
-		internal static void EmptyCollections(object c) {
-			for (Type t = c.GetType(); t != typeof(Object) && t != typeof(object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(Fields))
-					if (f.GetValue(c) == null && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) {
-						if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-						else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
-					}
+		static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth) {
+			foreach (FieldInfo f in SerializedFields(src.GetType()))
+				f.SetValue(dst, Copy(f.GetValue(src), map, depth));
+		}
+
+		// As the serializer does, a new component's serialized arrays and lists are empty and its
+		// [Serializable] class fields hold new instances, never null.
+		internal static void FillSerialized(object c, int depth = 0) {
+			foreach (FieldInfo f in SerializedFields(c.GetType())) {
+				Type t = f.FieldType;
+				if (f.GetValue(c) != null) continue;
+				if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+				else if (depth < 10 && IsSerializableClass(t)) {
+					object value = NewInstance(t);
+					FillSerialized(value, depth + 1);
+					f.SetValue(c, value);
+				}
+			}
+		}
+
+		static bool IsSerializableClass(Type t) {
+			return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t)
+				&& !(t.Namespace ?? "").StartsWith("System", StringComparison.Ordinal);
+		}
+
+		static object NewInstance(Type t) {
+			return t.GetConstructor(Fields & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
 		}
 
 		// References into the source tree point to the copies; arrays, lists and [Serializable] classes are copied.
@@ -175,10 +196,8 @@ namespace UnityEngine {
 				foreach (object item in (IList)value) copy.Add(Copy(item, map, depth));
 				return copy;
 			}
-			if (t.IsClass && depth < 10 && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t)
-				&& !(t.Namespace ?? "").StartsWith("System", StringComparison.Ordinal)) {
-				object copy = t.GetConstructor(Fields & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
-					? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+			if (depth < 10 && IsSerializableClass(t)) {
+				object copy = NewInstance(t);
 				CopyFields(value, copy, map, depth + 1);
 				return copy;
 			}
