@@ -26,15 +26,7 @@ namespace UnityEngine {
 
 	public enum KeyCode {
 		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Return = 13,
-		Escape = 27,
-		Space = 32,
-		UpArrow = 273,
-		DownArrow = 274,
-		RightArrow = 275,
-		LeftArrow = 276
+		Escape = 27
 	}
 
 	public static class Input {
