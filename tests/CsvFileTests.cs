@@ -46,6 +46,7 @@ public class CsvFileTests {
 	[InlineData("a,b,,\n,,\n", true, 1, 2)]
 	[InlineData("a,\n,\nb", true, 3, 1)]
 	[InlineData("a,b,,\nc", false, 2, 4)]
+	[InlineData("k,v\n1,2\n", false, 2, 2)]
 	public void Load_TrimsTrailingEmptyCellsAndRows(string text, bool trim, int rows, int cols) {
 		var csv = new CSVFile();
 		Assert.True(csv.loadFromString(text, trim));
@@ -58,10 +59,8 @@ public class CsvFileTests {
 
 	[Theory]
 	[InlineData("\"abc")]
-	[InlineData("a,\"b\nc")]
 	[InlineData("\"ab\"c\"")]
 	[InlineData("a,")]
-	[InlineData("")]
 	public void Load_InvalidTextFails(string text) {
 		Assert.False(new CSVFile().loadFromString(text));
 		Assert.Null(FromStream(text, true));

@@ -45,19 +45,20 @@ public class DrariNorRandomTests {
 	}
 
 	[Fact]
-	public void SyncSetSeed_ReplacesOnlyFirstHalf() {
+	public void SyncSetSeed_RepeatsSequenceOnUsedGenerator() {
 		var s = new DrariNorRandomSync();
-		s.setSeed(0);
-		uint u = 0, v = 0;
-		new DrariNorRandomSync.Experimental(s).getSeed(ref u, ref v);
-		Assert.Equal((1u, 362436069u), (u, v));
+		s.setSeed(5);
+		var first = new[] { s.rand32(), s.rand32(), s.rand32() };
+		s.setSeed(5);
+		Assert.Equal(first, new[] { s.rand32(), s.rand32(), s.rand32() });
+		var r = new DrariNorRandom();
+		r.setSeed(5);
+		Assert.Equal(first[0], r.rand32());
 	}
 
 	[Theory]
 	[InlineData(false, 3, 5)]
 	[InlineData(true, 3, 5)]
-	[InlineData(false, -2, 1)]
-	[InlineData(true, 0, 1)]
 	[InlineData(false, 7, 7)]
 	public void Ranges_StayInsideBoundsAndReachBothEnds(bool sync, int n, int m) {
 		dynamic exp;

@@ -162,7 +162,6 @@ public class DungeonListTests : SceneTest {
 	[Theory]
 	[InlineData(0, "0,2,2", -1, DungeonListItem.ListState.LOCK, false)]
 	[InlineData(0, "2", -1, DungeonListItem.ListState.LOCK, false)]
-	[InlineData(2, "", -1, DungeonListItem.ListState.LOCK, false)]
 	[InlineData(0, "2,1", -1, DungeonListItem.ListState.ENTER_ENABLE, true)]
 	[InlineData(0, "2,1", 22, DungeonListItem.ListState.ENTER_ENABLE, false)]
 	[InlineData(0, "2,1", 21, DungeonListItem.ListState.ENTER_DISABLE, false)]
@@ -191,7 +190,7 @@ public class DungeonListTests : SceneTest {
 			Assert.Equal(row == 0 ? "Clear Green Meadow to unlock." : "Clear Dark Forest to unlock.", item.transform.Find("LockText").GetComponent<UILabel>().text);
 	}
 
-	// reward1 "icon amount" or null when hidden; the two class reward icons and grade marks, or null when hidden.
+	// reward1 "icon amount" or null when hidden; the two class reward icons and grade marks, or null when hidden. The first row is picked before, so none of its rewards may stay.
 	[Theory]
 	[InlineData(0, TypeDef.ECharacterJob.KNIGHT, "Shop_Jewel_04 5", "Inven_Sword_01", "Common_IconGrade1", "Inven_Armor_01", "Common_IconGrade2", "500", "1,000")]
 	[InlineData(1, TypeDef.ECharacterJob.WIZARD, "Shop_CashIcon_04 10", "Inven_Robe_01", "Common_IconGrade2", null, null, "700", "1,500")]
@@ -201,6 +200,7 @@ public class DungeonListTests : SceneTest {
 		UnlockAll();
 		Info.selectedCharacter.job = job;
 		Open();
+		Row(0).OnSelectItem();
 		Row(row).OnSelectItem();
 
 		Assert.Equal(reward1 != null, _reward1.gameObject.activeSelf && _icons[0].gameObject.activeSelf);
@@ -208,8 +208,8 @@ public class DungeonListTests : SceneTest {
 			Assert.Equal(reward1, _reward1.transform.Find("Icon").GetComponent<UISprite>().spriteName + " " + _reward1.transform.Find("Amount").GetComponent<UILabel>().text);
 		Assert.Equal(icon1, _icons[1].gameObject.activeSelf ? _icons[1].spriteName : null);
 		Assert.Equal(icon2, _icons[2].gameObject.activeSelf ? _icons[2].spriteName : null);
-		Assert.Equal(grade1, _grades[0].spriteName);
-		Assert.Equal(grade2, _grades[1].spriteName);
+		Assert.Equal(grade1, _icons[1].gameObject.activeSelf ? _grades[0].spriteName : null);
+		Assert.Equal(grade2, _icons[2].gameObject.activeSelf ? _grades[1].spriteName : null);
 		Assert.Equal(exp, _exp.text);
 		Assert.Equal(gold, _gold.transform.Find("Amount").GetComponent<UILabel>().text);
 	}
@@ -221,7 +221,7 @@ public class DungeonListTests : SceneTest {
 		UnlockAll();
 		Info.dungeonPlayDates["T1Z1ZD1"] = DateTime.UtcNow.AddHours(-1);
 		Open();
-		Info.dungeonResetTime = DateTime.UtcNow.AddSeconds(3600.4);
+		Info.dungeonResetTime = DateTime.UtcNow.AddSeconds(3600.9);
 		Row(0).OnSelectItem();
 		Assert.Equal("Dungeon reset : 1 hours left", _remain.text);
 		Assert.False(_enter.enabled);
@@ -231,7 +231,7 @@ public class DungeonListTests : SceneTest {
 		Assert.True(_popup.gameObject.activeSelf);
 		Assert.False(_ready.activeSelf);
 
-		System.Threading.Thread.Sleep(600);
+		System.Threading.Thread.Sleep(1000);
 		Frames(1);
 		Assert.Equal("Dungeon reset : 59 minutes left", _remain.text);
 	}

@@ -153,7 +153,7 @@ public class ItemOptionTests : SceneTest {
 		Assert.False(player.Play(EItemOption.REVIVE));
 		_char.CharacterDamaged(200f);
 		Assert.Equal(400f, _char.curHP);
-		Assert.Equal("300/500", _hpLabel.text);
+		Assert.Equal("400/500", _hpLabel.text);
 		_char.CharacterDamaged(100f);
 		Assert.Equal(300f, _char.curHP);
 		player.ResetItemOptions();

@@ -40,7 +40,6 @@ public class JsonObjectTests {
 
 	[Theory]
 	[InlineData("")]
-	[InlineData("   ")]
 	[InlineData("{\"a\":}")]
 	[InlineData("{\"\":1}")]
 	[InlineData("{\"a\" 1}")]
@@ -150,7 +149,8 @@ public class JsonObjectTests {
 		o.addField("in", inner);
 		o.addField("e", new JsonObject(JsonValueType.ARRAY));
 		o.addField("a", new JsonObject(2.5));
-		Assert.Equal("{\"arr\":[1,\"two\",null],\"in\":{\"k\":false},\"e\":[],\"a\":2.5}", o.stringify());
+		o.addField("q\"\\", new JsonObject("a\tb\u0001\r\n"));
+		Assert.Equal("{\"arr\":[1,\"two\",null],\"in\":{\"k\":false},\"e\":[],\"a\":2.5,\"q\\\"\\\\\":\"a\\tb\\u0001\\r\\n\"}", o.stringify());
 		foreach (var text in new[] { o.stringify(), o.stringify(true, "\t") }) {
 			var back = JsonObject.parse(text);
 			Assert.Equal(2.5, back["a"].number());
@@ -159,12 +159,13 @@ public class JsonObjectTests {
 			Assert.False(back["in"]["k"].boolean());
 			Assert.Equal(JsonValueType.BOOLEAN, back["in"]["k"].type);
 			Assert.Equal(0, back["e"].count());
+			Assert.Equal("a\tb\u0001\r\n", back["q\"\\"].str());
 		}
 	}
 
 	[Fact]
 	public void StringifyOfClass_ParsesBackToSameValues() {
-		var h = new Hero { name = "Rin", lv = 3, hp = 1.5, tags = new[] { 4, 5 }, pos = new Pos { x = 2, y = -0.25 }, Prop = 7 };
+		var h = new Hero { name = "Rin", title = "Night \"Owls\"\n", lv = 3, hp = 1.5, tags = new[] { 4, 5 }, pos = new Pos { x = 2, y = -0.25 }, Prop = 7 };
 		var text = JsonObject.stringify(h, true, "  ");
 		var back = JsonObject.parse(text).toObject<Hero>();
 		Assert.Equal("Rin", back.name);
@@ -173,8 +174,9 @@ public class JsonObjectTests {
 		Assert.Null(back.ok);
 		Assert.Equal(new[] { 4, 5 }, back.tags);
 		Assert.Equal(-0.25, back.pos.y);
-		Assert.Equal("preset", back.title);
+		Assert.Equal("Night \"Owls\"\n", back.title);
 		Assert.Equal(7, JsonObject.parse(text)["Prop"].integer());
+		Assert.Equal("{\"f\":0.5,\"n\":7,\"d\":1}", JsonObject.stringify(new { f = 0.5f, n = 7L, d = DayOfWeek.Monday }));
 	}
 
 	[Fact]

@@ -207,4 +207,20 @@ public class StageTests : SceneTest {
 		Assert.All(rocks.Take(3), t => Assert.True(t.position.x > rocks[24].position.x && t.position.x >= 13.3f));
 		Assert.Equal(Enumerable.Range(1, 25).Select(z => (float)z), rocks.OrderBy(t => t.position.y).Select(t => t.position.z));
 	}
+
+	[Fact]
+	public void InitStageLayer_CopiesEachDecorationOneAndTwoWidthsRight_UnderTheLayer() {
+		Scene();
+		StageLayer layer = Layer(new GameObject("Setting"), true, 1f);
+		GameObject bush = new GameObject("Bush");
+		bush.transform.parent = layer.transform;
+		bush.transform.position = new Vector3(1.5f, 0f, 0f);
+		Set(layer, "_decoObjects", new[] { bush });
+		layer.InitStageLayer();
+		Transform[] copies = layer.GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("Bush(Clone)")).OrderBy(t => t.position.x).ToArray();
+		Assert.Equal(2, copies.Length);
+		Assert.Equal(14.3f, copies[0].position.x, 4);
+		Assert.Equal(27.1f, copies[1].position.x, 4);
+		Assert.All(copies, t => Assert.Same(layer.transform, t.parent));
+	}
 }

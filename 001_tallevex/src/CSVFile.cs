@@ -172,7 +172,7 @@ namespace tallevex
 					// A newline always opens a fresh row, so input ending in a newline leaves one
 					// empty row that is dropped here.
 					if (((ArrayList)data_[data_.Count-1]).Count < 1){ // remove empty row for SKIP_NEWLINE processing
-						data_.RemoveAt(data_.Count - 1); 
+						data_.RemoveAt(data_.Count - 1); rowCount = data_.Count;
 					}
 					if (bTrim){
 						// colCount is recomputed from the trimmed rows, so widths from removed
@@ -229,7 +229,7 @@ namespace tallevex
 					goto case State.SKIP_NEWLINE;
 				case State.SKIP_NEWLINE:
 					if (((ArrayList)data_[data_.Count-1]).Count < 1){ // remove empty row for SKIP_NEWLINE processing
-						data_.RemoveAt(data_.Count - 1); 
+						data_.RemoveAt(data_.Count - 1); rowCount = data_.Count;
 					}
 					if (bTrim){
 						rowCount = 0;

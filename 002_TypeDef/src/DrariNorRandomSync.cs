@@ -37,8 +37,9 @@ public class DrariNorRandomSync
 	public void setSeed( uint u )
 	{
 		lock (lockobj) {
-			// Only m_w is replaced here, and m_z keeps its current value. Max keeps m_w nonzero.
-			m_w = System.Math.Max( 1, u );
+			m_w = 521288629;
+			// As DrariNorRandom: m_z takes the value, m_w returns to its default. Max keeps m_z nonzero.
+			m_z = System.Math.Max( 1, u );
 		}
 	}
 	

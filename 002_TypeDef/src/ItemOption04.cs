@@ -51,9 +51,8 @@ public class ItemOption04 : ItemOptionBase {
 	{
 		// Unsubscribes first so the heal fires only once per use.
 		_character.OnPostCharacterDamage -= HealAction;
-		// The HP bar is updated before Heal, so it starts from the damaged value.
-		GameUIScript.Instance.bottomUI.ChangeUIHP (_character.maxHP, _character.curHP, true);
 		_character.Heal (_healValue);
+		GameUIScript.Instance.bottomUI.ChangeUIHP (_character.maxHP, _character.curHP, true);
 		OptionActivation ();
 	}
 

@@ -169,6 +169,14 @@ public class LobbySelectDungeon : PopupUIBase
 			_dungeonName.text = SingletonBase<DataManager>.Instance.stringTable[_selectedDungeondata.nameID];
 			_needApText.gameObject.SetActive(true);
 			_needApText.text = string.Format("{0}", _selectedDungeondata.costAP);
+			// The previous dungeon's rewards are hidden as ShowUI hides them.
+			_rewardExpText.text = string.Empty;
+			_reward1.gameObject.SetActive(false);
+			_acquirableGold.gameObject.SetActive(false);
+			for (int i = 0; i < _rewardIconList.Length; ++i)
+			{
+				_rewardIconList[i].gameObject.SetActive(false);
+			}
 			TableDataDef.DungeonRewardData rewardData = SingletonBase<DataManager>.Instance.dungeonRewardTable[_selectedDungeondata.stageID];
 			if (rewardData != null)
 			{

@@ -142,11 +142,11 @@ public class StageLayer : MonoBehaviour {
 					objectPos.x += layerWidth;
 					// Two copies are placed one and two layer widths to the right, matching the
 					// tripled sprite so decorations repeat while it scrolls.
-					GameObject newGo = GameUtil.SafeInstantiate(_decoObjects[i], true, _decoObjects[i]);
+					GameObject newGo = GameUtil.SafeInstantiate(_decoObjects[i], true, gameObject);
 					newGo.transform.position = objectPos;
 					
 					objectPos.x += layerWidth;
-					newGo = GameUtil.SafeInstantiate(_decoObjects[i], true, _decoObjects[i]);
+					newGo = GameUtil.SafeInstantiate(_decoObjects[i], true, gameObject);
 					newGo.transform.position = objectPos;
 				}
 			}

@@ -952,9 +952,7 @@ namespace JSON {
 		private string stringify(bool bPretty, string tab, string curIndent) {
 			switch (type) {
 			case JsonValueType.STRING:
-				// Quotes, backslashes and control characters in strVal are written as is, so the
-				// output is only valid JSON when the string contains none of them.
-				return string.Format ("\"{0}\"", strVal);
+				return string.Format ("\"{0}\"", escape ( strVal ));
 			case JsonValueType.NUMBER:
 				// This uses the current culture's number format, so a comma decimal separator or a
 				// shortened representation can appear depending on the device settings.
@@ -974,6 +972,38 @@ namespace JSON {
 			default:
 				throw new JsonException ( "unknown type" );
 			}
+		}
+
+		//escape : writes s so that parseString reads it back
+		private static string escape ( string s ) {
+			StringBuilder sb = new StringBuilder ();
+			foreach ( char c in s ) {
+				switch ( c ) {
+				case '"':
+					sb.Append ( "\\\"" );
+					break;
+				case '\\':
+					sb.Append ( "\\\\" );
+					break;
+				case '\n':
+					sb.Append ( "\\n" );
+					break;
+				case '\r':
+					sb.Append ( "\\r" );
+					break;
+				case '\t':
+					sb.Append ( "\\t" );
+					break;
+				default:
+					if ( c < ' ' ) {
+						sb.AppendFormat ( "\\u{0:x4}", (int)c );
+					}else {
+						sb.Append ( c );
+					}
+					break;
+				}
+			}
+			return sb.ToString ();
 		}
 
 		private string stringifyObject(bool bPretty, string tab, string curIndent)
@@ -1001,13 +1031,13 @@ namespace JSON {
 					}
 					sb.Append (curIndent);
 					sb.Append (tab);
-					sb.AppendFormat ("\"{0}\" : ", f.name);
+					sb.AppendFormat ("\"{0}\" : ", escape ( f.name ));
 				}else {
 					//非フォーマットで追加
 					if (!bFirst) {
 						sb.Append (",");
 					}
-					sb.AppendFormat ("\"{0}\":", f.name);
+					sb.AppendFormat ("\"{0}\":", escape ( f.name ));
 				}
 				// Children get one more tab of indent; the field's own line prefix was added
 				// above, so nested objects line up under it.
@@ -1081,13 +1111,14 @@ namespace JSON {
 			} 
 
 			Type type = obj.GetType ();
-			// Only int, double, bool, string and DateTime map to scalars; other numeric types such
-			// as float or long fall through to the reflection branch and become objects of their
-			// public members.
+			// Numbers, enums, bool, string and DateTime map to scalars; other types become objects
+			// of their public members.
 			if (type == typeof(int)) {
 				return new JsonObject ((int)Convert.ChangeType(obj, type));
 			}else if (type == typeof(double)) {
 				return new JsonObject ((double)Convert.ChangeType(obj, type));
+			} else if (type.IsEnum || (type.IsPrimitive && type != typeof(bool) && type != typeof(char))) {
+				return new JsonObject (Convert.ToDouble(obj));
 			} else if (type == typeof(bool)) {
 				return new JsonObject ((bool)Convert.ChangeType(obj, type));
 			} else if (type == typeof(string)) {
