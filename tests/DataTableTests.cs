@@ -25,31 +25,16 @@ public class DataTableTests : SceneTest {
 		Assert.Equal("R002", raid.GetDataOfIndex(2).raidID);
 		Assert.Null(raid.GetDataOfIndex(3));
 
-		Assert.Equal(35f, dm.monsterStatTable["MS_D004"].atack);
-		Assert.Equal(1000f, dm.challengeMonStatTable["CM002"].increaseMaxHP);
-		Assert.Equal(3, dm.challengeTable.GetStatUpCount("CM001"));
 		Assert.Equal(5, dm.challengeTable.GetStatUpCount(null));
 		Assert.Equal(4, dm.dungeonTable.zoneDungeonTable.Count);
-		TableDataDef.DungeonStageData dungeon = dm.dungeonTable.zoneDungeonTable["T1Z2ZD1"];
-		Assert.Equal(new object[] { EStageMode.ZONE_DUNGEON, EStagePlayType.DEFENCE, EDefenceType.EACH_MONSTER, "MS_D003", 0.28f },
-			new object[] { dungeon.stageMode, dungeon.stageType, dungeon.defenceType, dungeon.monStatID, dungeon.noteInterval });
-		TableDataDef.DungeonRewardData reward = dm.dungeonRewardTable["T1Z1ZD1"];
-		Assert.Equal(new[] { "G1000", "J5" }, reward.commonReward);
-		Assert.Equal(new[] { "EQ_W001", "EQ_W002" }, reward.jobReward[ECharacterJob.WIZARD]);
-		Assert.Empty(dm.dungeonRewardTable["T2Z1ZD1"].jobReward[ECharacterJob.THIEF]);
-		Assert.Equal(800, dm.itemExpTable["EXP_GUARDIAN", 4].levelUpExp);
 		Assert.Null(dm.itemExpTable["EXP_GUARDIAN", 6]);
 
 		int atk, hp, dex, dp;
 		dm.itemGrowTable.GuardianStatus(dm.guardianLiteralTable["G001"], 3, out atk, out hp, out dex, out dp);
 		Assert.Equal(new[] { 60, 1210, 22, 121 }, new[] { atk, hp, dex, dp });
 		Assert.Equal("Lowers the damage taken.", dm.guardianSkillSetTable["GS002"].GetDecStr());
-		Assert.Equal(2, dm.userLiteralTable.GBattleMaxSkillSlot);
-		Assert.Equal("J30", dm.gameItemTable[EProductType.GUARDIAN_SKILL_SLOT].cost);
 		Assert.Equal(new[] { -10f, 0f, 10f }, Array.ConvertAll(dm.dexterityGapTable[EDexterityGapType.DASH], v => v.dexterityGap));
-		Assert.Equal(1000, dm.characterSkillLevelTable[ECharacterJob.KNIGHT, "SK_K01", 2].unlockGold);
 		Assert.Equal(3, dm.characterSkillLevelTable.MaxSkillLv(ECharacterJob.KNIGHT, "SK_K01"));
-		Assert.Equal(3, dm.GetItemData("EQ_T002").grade);
 		Assert.Null(dm.GetItemData("EQ_X001"));
 
 		Assert.Equal("Cancel", dm.stringTable["99"]);

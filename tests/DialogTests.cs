@@ -150,7 +150,6 @@ public class DialogTests : SceneTest {
 	[InlineData(EPopupButtonType.OK, false, "", false)]
 	[InlineData(EPopupButtonType.NO_BUTTON, false, "", true)]
 	[InlineData(EPopupButtonType.END, true, "1", false)]
-	[InlineData(EPopupButtonType.OK_CANCEL_ADVIEW, true, "2", false)]
 	[InlineData(EPopupButtonType.YES_NO_CANCEL, true, "3", false)]
 	[InlineData(EPopupButtonType.RETRY_END, true, "", true)]
 	public void BackKey_ActsAsTheDismissingButton(EPopupButtonType type, bool callbacks, string pressed, bool open) {

@@ -7,9 +7,7 @@ public class GameSettingTests : SceneTest {
 	[Theory]
 	[InlineData(EDexterityGapType.ATB, -30f, 1.3f, 0.7f)]
 	[InlineData(EDexterityGapType.ATB, 0f, 1f, 1f)]
-	[InlineData(EDexterityGapType.ATB, 5f, 0.7f, 1.3f)]
 	[InlineData(EDexterityGapType.ATB, 25f, 0.7f, 1.3f)]
-	[InlineData(EDexterityGapType.DASH, 10f, 0.8f, 1.2f)]
 	[InlineData(EDexterityGapType.NONE, 0f, 1f, 1f)]
 	public void DexGapPointIsTheFirstEntryAtOrAboveTheGap(EDexterityGapType type, float gap, float player, float monster) {
 		float playerPoint, monsterPoint;

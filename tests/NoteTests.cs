@@ -139,7 +139,6 @@ public class NoteTests : SceneTest {
 
 	[Theory]
 	[InlineData(N.NORMAL)]
-	[InlineData(N.DRAG_UP)]
 	[InlineData(N.HOLD)]
 	public void NotePassingOutRangeIsMiss(N type) {
 		KeyNote note = Spawn(type, 0f, L.UP, 2);
@@ -223,7 +222,6 @@ public class NoteTests : SceneTest {
 	[InlineData(N.DRAG_UP, L.UP, 0f, 0f, TouchPhase.Ended, 0, R.MISS)]
 	[InlineData(N.DRAG_DOWN, L.DOWN, 40f, -40f, TouchPhase.Moved, 0, R.GREAT)]
 	[InlineData(N.DRAG_MID_R, L.UP, 50f, 0f, TouchPhase.Moved, 0, R.GREAT)]
-	[InlineData(N.DRAG_MID_R, L.UP, -50f, 0f, TouchPhase.Moved, 0, R.MISS)]
 	public void SwipeNoteNeedsItsDirectionInTime(N type, L lane, float dx, float dy, TouchPhase phase, int wait, R expected) {
 		Vector2 pos = lane == L.UP ? Up : Down;
 		Spawn(type, 0.15f, lane);

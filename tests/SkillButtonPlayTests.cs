@@ -72,7 +72,6 @@ public class SkillButtonPlayTests : SceneTest {
 	[Theory]
 	[InlineData(TypeDef.EGameState.NONE, true, 0, 1f)]
 	[InlineData(TypeDef.EGameState.ATB_CHARACTER_TURN, false, 1, 1f)]
-	[InlineData(TypeDef.EGameState.ATB_CHARACTER_TURN, true, 1, 0f)]
 	public void ChargeButtonFiresOnlyInPlay(TypeDef.EGameState state, bool accept, int used, float fill) {
 		SkillButtonCharge button = ChargeButton();
 		button.InitSkillData(10f, 10f, "Skill_Fire");

@@ -9,7 +9,7 @@ using UnityEngine;
 public class AudioManager : SingletonBase<AudioManager> {
 
 	[SerializeField] private int _srcPoolSize = 8;
-	// Seconds of a full BGM fade in PlayBGM and ChangeBGMVolume.
+	// Seconds of a full BGM fade in PlayBGM.
 	[SerializeField] private float _bgmFadeTime = 1f;
 
 	private List<AudioSrcPoolData> _srcPool = new List<AudioSrcPoolData>();
@@ -18,7 +18,6 @@ public class AudioManager : SingletonBase<AudioManager> {
 	private float _bgmVolume = 1f;
 	private float _bgmFade = 1f;
 	private Coroutine _bgmRoutine;
-	private Coroutine _bgmVolumeRoutine;
 
 	private Dictionary<AudioClip, int> _loadCount = new Dictionary<AudioClip, int>();
 	private List<AudioClip> _keepLoaded = new List<AudioClip>();
@@ -110,25 +109,11 @@ public class AudioManager : SingletonBase<AudioManager> {
 	}
 
 	/// <summary>
-	/// Sets the track volume of the BGM, at once or over the fade time.
+	/// Sets the track volume of the BGM at once.
 	/// </summary>
 	public void ChangeBGMVolume(float volume, bool fade) {
-		if(_bgmVolumeRoutine != null) { StopCoroutine(_bgmVolumeRoutine); }
-		if(fade) {
-			_bgmVolumeRoutine = StartCoroutine(FadeBGMVolume(volume));
-		}
-		else {
-			_bgmVolume = volume;
-			ApplyBGMVolume();
-		}
-	}
-
-	IEnumerator FadeBGMVolume(float volume) {
-		while(_bgmVolume != volume) {
-			yield return null;
-			_bgmVolume = Mathf.MoveTowards(_bgmVolume, volume, Time.deltaTime / _bgmFadeTime);
-			ApplyBGMVolume();
-		}
+		_bgmVolume = volume;
+		ApplyBGMVolume();
 	}
 
 	void ApplyBGMVolume() {

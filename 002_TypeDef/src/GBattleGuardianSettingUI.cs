@@ -303,7 +303,7 @@ public class GBattleGuardianSettingUI : MonoBehaviour {
             // SaveCurrentSetting never writes into the saved ones.
             if(null == currentGuardian.tempSaveData) {
                 currentGuardian.tempSaveData = new TypeDef.GuardianInfo.TempSaveData();
-                currentGuardian.tempSaveData.skillInfos = System.Array.ConvertAll(currentGuardian.skillInfos, s => (null == s) ? null : new TypeDef.GuardianInfo.SkillInfo { skillID = s.skillID, condition1 = s.condition1, condition2 = s.condition2, useDropObject = s.useDropObject });
+                currentGuardian.tempSaveData.skillInfos = GuardianBattleManager.CopySkillInfos(currentGuardian.skillInfos);
                 currentGuardian.tempSaveData.dropObject = currentGuardian.dropObject;
             }
 

@@ -19,10 +19,12 @@ public class GBattleSettingSkillSelector : MonoBehaviour {
 	[SerializeField] private ConditionChoice[] _conditionChoices = new ConditionChoice[0];
 
 	public bool isUsable { get; private set; }
-	public TypeDef.GuardianInfo.SkillInfo skillInfo { get; private set; } = new TypeDef.GuardianInfo.SkillInfo();
+	public TypeDef.GuardianInfo.SkillInfo skillInfo { get { return _skillInfo; } }
 	// Condition-2 choices currently offered for skillInfo.condition1.
-	public List<string> condition2Choices { get; private set; } = new List<string>();
+	public List<string> condition2Choices { get { return _condition2Choices; } }
 
+	private TypeDef.GuardianInfo.SkillInfo _skillInfo = new TypeDef.GuardianInfo.SkillInfo();
+	private List<string> _condition2Choices = new List<string>();
 	private string[] _takeSkills;
 	private TypeDef.GuardianInfo.SkillInfo _storedInfo;
 
@@ -74,7 +76,7 @@ public class GBattleSettingSkillSelector : MonoBehaviour {
 		TypeDef.GuardianInfo.SkillInfo[] infos = (null != guardianInfo.tempSaveData) ? guardianInfo.tempSaveData.skillInfos : guardianInfo.skillInfos;
 		_storedInfo = (null != infos && slotIndex < infos.Length) ? infos[slotIndex] : null;
 
-		skillInfo = new TypeDef.GuardianInfo.SkillInfo();
+		_skillInfo = new TypeDef.GuardianInfo.SkillInfo();
 		if (usable && null != _storedInfo) {
 			skillInfo.skillID = _storedInfo.skillID;
 			skillInfo.condition1 = _storedInfo.condition1;
@@ -86,8 +88,8 @@ public class GBattleSettingSkillSelector : MonoBehaviour {
 
 	// Empties the slot's edit.
 	public void ResetSkill() {
-		skillInfo = new TypeDef.GuardianInfo.SkillInfo();
-		condition2Choices = new List<string>();
+		_skillInfo = new TypeDef.GuardianInfo.SkillInfo();
+		_condition2Choices = new List<string>();
 	}
 
 	// The drop object changed: without one, the slot cannot use it.
@@ -154,7 +156,7 @@ public class GBattleSettingSkillSelector : MonoBehaviour {
 				}
 			}
 		}
-		condition2Choices = choices;
+		_condition2Choices = choices;
 	}
 
 	public string UsedCondtion2(string condition1) {

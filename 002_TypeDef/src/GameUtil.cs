@@ -596,8 +596,12 @@ public class GameUtil : MonoBehaviour {
 			black_effect.gameObject.SetActive(false);
 			PlayerCharacter.Instance.character.gameObject.layer = LayerMask.NameToLayer("DRARINOR_Unit");
 			// As at the end of a fade, the overlay is no longer black.
-			_stageLayerBlack = _stageLayerBlack && type != EScreenEffectLayer.STAGE_LAYER;
-			_uiLayerBlack = _uiLayerBlack && type != EScreenEffectLayer.UI_LAYER;
+			if(type == EScreenEffectLayer.STAGE_LAYER) {
+				_stageLayerBlack = false;
+			}
+			else if(type == EScreenEffectLayer.UI_LAYER) {
+				_uiLayerBlack = false;
+			}
 		}
 
 		return null;

@@ -11,8 +11,11 @@ public class GuardianBattleManager : SingletonBase<GuardianBattleManager> {
 	// Skill slots every guardian has before any purchase.
 	[SerializeField] private int _baseGuardianSkillSlot = 2;
 
-	public List<TypeDef.GuardianInfo> guardianInven { get; set; } = new List<TypeDef.GuardianInfo>();
-	public BetterList<string> ownDropObjectIDList { get; set; } = new BetterList<string>();
+	private List<TypeDef.GuardianInfo> _guardianInven = new List<TypeDef.GuardianInfo>();
+	private BetterList<string> _ownDropObjectIDList = new BetterList<string>();
+
+	public List<TypeDef.GuardianInfo> guardianInven { get { return _guardianInven; } }
+	public BetterList<string> ownDropObjectIDList { get { return _ownDropObjectIDList; } }
 
 	// The defender: the owned guardian of the saved selectedGuardianUID (null when none).
 	public TypeDef.GuardianInfo selectedGuardian { get { return guardianInven.Find(g => g.itemUID == selectedGuardianUID); } }
@@ -58,9 +61,26 @@ public class GuardianBattleManager : SingletonBase<GuardianBattleManager> {
 	public void GuardianTempDataSaved() {
 		foreach (TypeDef.GuardianInfo info in guardianInven) {
 			if (null != info.tempSaveData) {
-				info.skillInfos = System.Array.ConvertAll(info.tempSaveData.skillInfos, s => (null == s) ? null : new TypeDef.GuardianInfo.SkillInfo { skillID = s.skillID, condition1 = s.condition1, condition2 = s.condition2, useDropObject = s.useDropObject });
+				info.skillInfos = CopySkillInfos(info.tempSaveData.skillInfos);
 				info.dropObject = info.tempSaveData.dropObject;
 			}
 		}
+	}
+
+	/// <summary>
+	/// A copy of the skill infos, field by field, so that edits to one array do not reach the other.
+	/// </summary>
+	public static TypeDef.GuardianInfo.SkillInfo[] CopySkillInfos(TypeDef.GuardianInfo.SkillInfo[] skillInfos) {
+		TypeDef.GuardianInfo.SkillInfo[] copy = new TypeDef.GuardianInfo.SkillInfo[skillInfos.Length];
+		for (int x = 0; x < skillInfos.Length; x++) {
+			if (null != skillInfos[x]) {
+				copy[x] = new TypeDef.GuardianInfo.SkillInfo();
+				copy[x].skillID = skillInfos[x].skillID;
+				copy[x].condition1 = skillInfos[x].condition1;
+				copy[x].condition2 = skillInfos[x].condition2;
+				copy[x].useDropObject = skillInfos[x].useDropObject;
+			}
+		}
+		return copy;
 	}
 }

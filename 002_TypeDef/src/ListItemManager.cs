@@ -32,8 +32,8 @@ public class ListItemManager : MonoBehaviour {
 		if(_itemList == null) {
 			_itemList = new ListItemBase[CreateItemList()];
 			for(int i = 0; i < _itemList.Length; i++) {
-				ListItemBase item = Instantiate<ListItemBase>(_itemPrefab);
-				item.transform.SetParent(_grid.transform, false);
+				ListItemBase item = (ListItemBase)Instantiate(_itemPrefab);
+				item.transform.parent = _grid.transform;
 				item.OnItemSelected = ItemSelected;
 				_itemList[i] = item;
 			}

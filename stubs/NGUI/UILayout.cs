@@ -9,18 +9,11 @@ public class UIScrollView : MonoBehaviour {
 
 // Lays its active children out in cells, in child order.
 public class UIGrid : MonoBehaviour {
-	public enum Arrangement {
-		Horizontal,
-		Vertical,
-	}
-
-	[SerializeField] Arrangement arrangement = Arrangement.Horizontal;
 	[SerializeField] int maxPerLine = 0;		// 0: a single line
 	[SerializeField] float cellWidth = 200f;
 	[SerializeField] float cellHeight = 200f;
 
-	// Horizontal fills a row left to right, then the next row below (y goes down); Vertical fills
-	// a column downwards, then the next column to the right. z is kept.
+	// Fills a row left to right, then the next row below (y goes down). z is kept.
 	public void Reposition() {
 		int x = 0;
 		int y = 0;
@@ -29,9 +22,7 @@ public class UIGrid : MonoBehaviour {
 			if (!child.gameObject.activeSelf) continue;
 
 			float z = child.localPosition.z;
-			child.localPosition = (arrangement == Arrangement.Horizontal) ?
-				new Vector3(cellWidth * x, -cellHeight * y, z) :
-				new Vector3(cellWidth * y, -cellHeight * x, z);
+			child.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
 
 			if (++x >= maxPerLine && maxPerLine > 0) {
 				x = 0;

@@ -5,11 +5,8 @@ using UnityEngine;
 public class tk2dSpriteAnimationClip {
 	public enum WrapMode {
 		Loop,
-		LoopSection,
 		Once,
-		PingPong,
 		RandomFrame,
-		RandomLoop,
 		Single,
 	}
 

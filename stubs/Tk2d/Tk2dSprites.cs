@@ -12,9 +12,6 @@ public class tk2dBaseSprite : MonoBehaviour {
 		set { _color = value; }
 	}
 
-	// The sprite last chosen with SetSprite.
-	public string spriteName { get { return _spriteName; } }
-
 	// There is no sprite collection to look the name up in, so every name is accepted.
 	public bool SetSprite(string spriteName) {
 		_spriteName = spriteName;

@@ -4,16 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public sealed class Camera : Behaviour {
-		// The first active and enabled camera.
-		public static Camera main {
-			get {
-				foreach (GameObject go in Host.objects)
-					foreach (Component c in go.components)
-						if (c is Camera && ((Camera)c).isActiveAndEnabled) return (Camera)c;
-				return null;
-			}
-		}
-
 		[field: SerializeField] public float orthographicSize { get; set; } = 5f;
 
 		// Orthographic mapping: the screen centre is the camera position, the screen height spans 2 * orthographicSize.
@@ -68,9 +58,6 @@ namespace UnityEngine {
 	// No simulation: moves are applied to the transform at once.
 	public sealed class Rigidbody : Component {
 
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-
 		public void MovePosition(Vector3 position) { transform.position = position; }
 		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
 	}
@@ -82,8 +69,6 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		[SerializeField] Material[] m_SharedMaterials = { new Material() };
 		Material[] instances;
-
-		[field: SerializeField] public bool enabled { get; set; } = true;
 
 		public Material material {
 			get {

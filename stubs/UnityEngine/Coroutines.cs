@@ -16,7 +16,6 @@ namespace UnityEngine {
 	}
 
 	public class AsyncOperation : YieldInstruction {
-		public bool isDone { get { return true; } }
 	}
 
 	// A running routine. Nested IEnumerators run on its own stack; Host.Frame resumes it when its wait is over.

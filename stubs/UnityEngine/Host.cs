@@ -92,12 +92,6 @@ namespace UnityEngine {
 			Random.Reset();
 		}
 
-		// OnApplicationQuit to the MonoBehaviours of active objects.
-		public static void Quit() {
-			foreach (MonoBehaviour mb in Behaviours())
-				if (mb.gameObject.activeInHierarchy) mb.Send("OnApplicationQuit");
-		}
-
 		// Sets a field (any access) as a scene file does; else a property with any setter, else its backing field.
 		public static void Set(Object target, string field, object value) {
 			Type type = target.GetType();

@@ -5,27 +5,23 @@ namespace UnityEngine {
 	public enum TouchPhase {
 		Began,
 		Moved,
-		Stationary,
 		Ended,
 		Canceled
 	}
 
 	public struct Touch {
-		public Touch(int fingerId, Vector2 position, TouchPhase phase, Vector2 deltaPosition = default(Vector2)) {
+		public Touch(int fingerId, Vector2 position, TouchPhase phase) {
 			this.fingerId = fingerId;
 			this.position = position;
 			this.phase = phase;
-			this.deltaPosition = deltaPosition;
 		}
 
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
 	public enum KeyCode {
-		None = 0,
 		Escape = 27
 	}
 
@@ -35,7 +31,6 @@ namespace UnityEngine {
 
 		public static int touchCount { get { return current.Length; } }
 		public static Touch GetTouch(int index) { return current[index]; }
-		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 
 		// What Host set for this frame becomes current.

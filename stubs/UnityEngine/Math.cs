@@ -10,13 +10,11 @@ namespace UnityEngine {
 		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int value) { return Math.Abs(value); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
@@ -78,14 +76,6 @@ namespace UnityEngine {
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return Mathf.Sqrt(sqrMagnitude); } }
 
-		public Vector2 normalized {
-			get {
-				Vector2 v = this;
-				v.Normalize();
-				return v;
-			}
-		}
-
 		public void Normalize() {
 			float m = magnitude;
 			this = m > 1E-05f ? this / m : zero;
@@ -127,9 +117,6 @@ namespace UnityEngine {
 			this.z = z;
 		}
 
-		public Vector3(float x, float y) : this(x, y, 0f) {
-		}
-
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
@@ -158,12 +145,8 @@ namespace UnityEngine {
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public static bool operator ==(Vector3 lhs, Vector3 rhs) { return (lhs - rhs).sqrMagnitude < 9.99999944E-11f; }
-		public static bool operator !=(Vector3 lhs, Vector3 rhs) { return !(lhs == rhs); }
 
 		public override bool Equals(object other) {
 			if (!(other is Vector3)) return false;
@@ -303,7 +286,6 @@ namespace UnityEngine {
 		}
 
 		public Vector3 center { get; set; }
-		public Vector3 size { get { return _extents * 2f; } set { _extents = value * 0.5f; } }
 
 		// Setting one corner keeps the other.
 		public Vector3 min { get { return center - _extents; } set { SetMinMax(value, max); } }

@@ -69,11 +69,6 @@ namespace UnityEngine {
 				if (c.methodName == methodName) c.Kill();
 		}
 
-		public void StopCoroutine(IEnumerator routine) {
-			foreach (Coroutine c in routines.ToArray())
-				if (c.routine == routine) c.Kill();
-		}
-
 		public void StopCoroutine(Coroutine routine) {
 			if (routine != null && routine.owner == this) routine.Kill();
 		}

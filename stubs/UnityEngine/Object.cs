@@ -18,8 +18,6 @@ namespace UnityEngine {
 		public HideFlags hideFlags { get; set; }
 
 		// A destroyed object equals null, as in Unity.
-		public static implicit operator bool(Object exists) { return exists != null; }
-
 		public static bool operator ==(Object x, Object y) {
 			if ((object)x == null) return (object)y == null || y.destroyed;
 			if ((object)y == null) return x.destroyed;
@@ -35,10 +33,6 @@ namespace UnityEngine {
 		public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
-		public static Object Instantiate(Object original) {
-			return Cloner.Clone(original, null, null);
-		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			return Cloner.Clone(original, position, rotation);
@@ -207,15 +201,7 @@ namespace UnityEngine {
 
 	[Flags]
 	public enum HideFlags {
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32,
-		DontSave = 52,
-		HideAndDontSave = 61
+		HideInHierarchy = 1
 	}
 
 	public sealed class SerializeField : Attribute {

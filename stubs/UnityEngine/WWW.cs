@@ -1,14 +1,12 @@
 // Stand-in for the Unity engine: WWW and WWWForm, answered in process by the servers given to Host.Route (no network).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace UnityEngine {
 	public class WWWForm {
 		readonly Dictionary<string, string> _fields = new Dictionary<string, string>();
 
 		public void AddField(string fieldName, string value) { _fields[fieldName] = value; }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
 
 		public IReadOnlyDictionary<string, string> fields { get { return _fields; } }
 	}
@@ -17,9 +15,6 @@ namespace UnityEngine {
 	public class WWW {
 		readonly string url;
 		readonly Dictionary<string, string> form;
-
-		public WWW(string url) : this(url, null) {
-		}
 
 		public WWW(string url, WWWForm form) {
 			this.url = url;
