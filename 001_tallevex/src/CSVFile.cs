@@ -160,10 +160,13 @@ namespace tallevex
 					char ch = (char)data[i];
 					parse(ch);
 				}
-				// End of input in START (after a trailing comma) or QUOTE (an unclosed quote)
-				// falls to default and fails the load. In the two open states the pending field is
-				// committed first.
+				// End of input in START after a trailing comma, or in QUOTE (an unclosed quote),
+				// falls to default and fails the load; empty input loads an empty table. In the two
+				// open states the pending field is committed first.
 				switch (state_){
+				case State.START:
+					if (((ArrayList)data_[data_.Count-1]).Count > 0){ goto default; } // trailing comma
+					goto case State.SKIP_NEWLINE;
 				case State.QUOTE_TEST:
 				case State.READ_NORMAL_COLUMN:
 					completeColumn();
@@ -223,6 +226,9 @@ namespace tallevex
 				}
 				// Same end-of-input handling as loadFromString; keep the two in step.
 				switch (state_){
+				case State.START:
+					if (((ArrayList)data_[data_.Count-1]).Count > 0){ goto default; } // trailing comma
+					goto case State.SKIP_NEWLINE;
 				case State.QUOTE_TEST:
 				case State.READ_NORMAL_COLUMN:
 					completeColumn();
