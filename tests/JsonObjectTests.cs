@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using JSON;
 using Xunit;
 
@@ -8,7 +9,13 @@ public class JsonObjectTests {
 		public double y;
 	}
 
+	public struct Spot {
+		public int x;
+		public double y;
+	}
+
 	public class Hero {
+		public const int MaxLv = 99;
 		public string name;
 		public int? lv;
 		public double hp;
@@ -123,6 +130,7 @@ public class JsonObjectTests {
 		Assert.Equal(200.0, h.pos.y);
 		Assert.Null(h.title);
 		Assert.Equal(9, h.Prop);
+		Assert.Equal(200.0, JsonObject.parse(HeroJson)["pos"].toObject<Spot>().y);
 	}
 
 	[Fact]
@@ -176,7 +184,20 @@ public class JsonObjectTests {
 		Assert.Equal(-0.25, back.pos.y);
 		Assert.Equal("Night \"Owls\"\n", back.title);
 		Assert.Equal(7, JsonObject.parse(text)["Prop"].integer());
-		Assert.Equal("{\"f\":0.5,\"n\":7,\"d\":1}", JsonObject.stringify(new { f = 0.5f, n = 7L, d = DayOfWeek.Monday }));
+		Assert.Equal(JsonValueType.UNDEFINED, JsonObject.parse(text)["MaxLv"].type);
+		Assert.Equal("{\"f\":0.5,\"n\":7,\"d\":1,\"m\":1.5}", JsonObject.stringify(new { f = 0.5f, n = 7L, d = DayOfWeek.Monday, m = 1.5m }));
+	}
+
+	[Fact]
+	public void Numbers_UseAPointInAnyCulture() {
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			Assert.Equal("[2.5]", JsonObject.stringify(new[] { 2.5 }));
+			Assert.Equal(1234.5, JsonObject.parse("1234.5").number());
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

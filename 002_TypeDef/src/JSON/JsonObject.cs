@@ -475,8 +475,9 @@ namespace JSON {
 		public T toObject<T>() where T : new() {
 			// Only public instance fields are filled; properties are ignored, unlike makeObject,
 			// which writes both fields and properties.
-			FieldInfo[] fields = typeof(T).GetFields ();
-			T instance = default(T);
+			FieldInfo[] fields = typeof(T).GetFields (BindingFlags.Public | BindingFlags.Instance);
+			// Boxed once, so the fields of a struct are set on the copy that is returned.
+			object instance = default(T);
 
 			//生成　struct型、class型のどちらにも対応
 			instance = (instance != null) ? instance : new T ();
@@ -496,7 +497,7 @@ namespace JSON {
 					}
 				}
 			}
-			return instance;
+			return (T)instance;
 		}
 		
 		//
@@ -577,11 +578,11 @@ namespace JSON {
 				
 				//フィールドにキーと値の一組をを追加
 				obj.addField ( key.strVal, fval );
-				skipSpace ( json, ref idx );
-			
+				if ( !skipSpace ( json, ref idx ) ) {
+					// Text ending right after a value is an error.
+					return null;
+				}
 				
-				// skipSpace's result is ignored here, so if the text ends right after a value this
-				// index equals json.Length and reading it throws instead of returning null.
 				switch ( json[idx] ) {
 				case '}':
 					break;
@@ -639,13 +640,15 @@ namespace JSON {
 						//パースに失敗したらそこで終了
 						return null;
 					}
-					skipSpace ( json, ref idx );
+					if ( !skipSpace ( json, ref idx ) ) {
+						return null;
+					}
 					
 					//配列要素に値を追加
 					obj.addElement ( elem );
 				
 					// As with objects, the text must continue after an element; "[1" with nothing
-					// after throws rather than returning null.
+					// after returns null.
 					switch ( json[idx] ) {
 					case ']':
 						break;
@@ -689,7 +692,7 @@ namespace JSON {
 				return parseArray ( json, ref idx );
 			case 't':
 				//true
-				if ( json.Substring ( idx, 4 ) == "true" ) {
+				if ( string.CompareOrdinal ( json, idx, "true", 0, 4 ) == 0 ) {
 					idx += 4;
 					return new JsonObject ( true );
 				} else {
@@ -697,7 +700,7 @@ namespace JSON {
 				}
 			case 'f':
 				//false
-				if ( json.Substring ( idx, 5 ) == "false" ) {
+				if ( string.CompareOrdinal ( json, idx, "false", 0, 5 ) == 0 ) {
 					idx += 5;
 					return new JsonObject ( false );
 				} else {
@@ -705,7 +708,7 @@ namespace JSON {
 				}
 			case 'n':
 				//null
-				if ( json.Substring ( idx, 4 ) == "null" ) {
+				if ( string.CompareOrdinal ( json, idx, "null", 0, 4 ) == 0 ) {
 					idx += 4;
 					return new JsonObject ( JsonValueType.NULL );
 				} else {
@@ -713,7 +716,7 @@ namespace JSON {
 				}
 			case 'u':
 				//undefined
-				if ( json.Substring ( idx, 9 ) == "undefined" ) {
+				if ( string.CompareOrdinal ( json, idx, "undefined", 0, 9 ) == 0 ) {
 					idx += 9;
 					return new JsonObject ( JsonValueType.UNDEFINED );
 				} else {
@@ -835,9 +838,8 @@ namespace JSON {
 		private static JsonObject parseNumber ( string json, ref int idx ) {
 			Func<string, JsonObject> parseNumberFunc = (string s) => {
 				double tmp;
-				// double.TryParse is culture sensitive, so the "." decimal point assumes a culture
-				// that uses "." as the separator.
-				return double.TryParse(s, out tmp)? new JsonObject(tmp) : null;
+				// Read with the invariant culture, whose decimal point is ".".
+				return double.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out tmp)? new JsonObject(tmp) : null;
 			};
 
 			if ( !skipSpace ( json, ref idx ) ) {
@@ -888,7 +890,7 @@ namespace JSON {
 				idx ++;
 				
 				//少なくとも1文字の数値が必要
-				if ( !char.IsDigit( json[ idx ] ) ) {
+				if ( idx >= json.Length || !char.IsDigit( json[ idx ] ) ) {
 					return null;
 				}
 				
@@ -908,15 +910,14 @@ namespace JSON {
 				nval += json[ idx ];
 				idx ++;
 				
-				// The exponent sign and digit are also read without bounds checks, so text ending
-				// in "1e" or "1e+" throws.
-				if ( json[ idx ] == '+' || json[ idx ] == '-' ) {
+				// Text ending in "1e" or "1e+" has no exponent digit and fails.
+				if ( idx < json.Length && ( json[ idx ] == '+' || json[ idx ] == '-' ) ) {
 					nval += json[ idx ];
 					idx ++;
 				}
 				
 				//少なくとも1文字の数値が必要
-				if ( !char.IsDigit( json[ idx ] ) ) {
+				if ( idx >= json.Length || !char.IsDigit( json[ idx ] ) ) {
 					return null;
 				}
 				
@@ -954,9 +955,8 @@ namespace JSON {
 			case JsonValueType.STRING:
 				return string.Format ("\"{0}\"", escape ( strVal ));
 			case JsonValueType.NUMBER:
-				// This uses the current culture's number format, so a comma decimal separator or a
-				// shortened representation can appear depending on the device settings.
-				return string.Format ("{0}", nVal);
+				// Written with the invariant culture, so the decimal point is "." on every device.
+				return string.Format (System.Globalization.CultureInfo.InvariantCulture, "{0}", nVal);
 			case JsonValueType.OBJECT:
 				return stringifyObject ( bPretty, tab, curIndent );
 			case JsonValueType.ARRAY:
@@ -1112,12 +1112,12 @@ namespace JSON {
 
 			Type type = obj.GetType ();
 			// Numbers, enums, bool, string and DateTime map to scalars; other types become objects
-			// of their public members.
+			// of their public instance members.
 			if (type == typeof(int)) {
 				return new JsonObject ((int)Convert.ChangeType(obj, type));
 			}else if (type == typeof(double)) {
 				return new JsonObject ((double)Convert.ChangeType(obj, type));
-			} else if (type.IsEnum || (type.IsPrimitive && type != typeof(bool) && type != typeof(char))) {
+			} else if (type.IsEnum || type == typeof(decimal) || (type.IsPrimitive && type != typeof(bool) && type != typeof(char))) {
 				return new JsonObject (Convert.ToDouble(obj));
 			} else if (type == typeof(bool)) {
 				return new JsonObject ((bool)Convert.ChangeType(obj, type));
@@ -1136,13 +1136,13 @@ namespace JSON {
 				return ret;
 			} else {
 				JsonObject ret = new JsonObject ();
-				FieldInfo[] fields = type.GetFields ();
+				FieldInfo[] fields = type.GetFields (BindingFlags.Public | BindingFlags.Instance);
 				foreach (FieldInfo field in fields) {
 					ret.addField( field.Name, makeObject ( field.GetValue( obj ) ) );
 				}
 				// Properties are added after fields; a property with the same name as a field
 				// replaces it through addField.
-				PropertyInfo[] props = type.GetProperties ();
+				PropertyInfo[] props = type.GetProperties (BindingFlags.Public | BindingFlags.Instance);
 				foreach (PropertyInfo prop in props) {
 					// A property that throws or needs index parameters makes GetValue fail, so
 					// types with indexers cannot be serialized here.
