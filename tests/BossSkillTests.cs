@@ -7,7 +7,7 @@ public class BossSkillTests : SceneTest {
 	BossMonster _boss;
 
 	// A boss stage loaded by StageManager, the note line, the player and the boss.
-	void BossStage(float checkX, float playerAttackX) {
+	void BossStage(float checkX, float playerAttackX, bool monsters = true) {
 		GameSetting gs = MakeInactive<GameSetting>();
 		_runtimeRoot = new GameObject("RuntimeRoot");
 		Set(gs, "_runtimeGORoot", _runtimeRoot);
@@ -33,7 +33,7 @@ public class BossSkillTests : SceneTest {
 		Set(bgm, "_bgm", AudioClip.Create("bgm", 44100, 1, 44100, false));
 		Set(bgm, "_maxValidNoteCount", 1);
 		Set(info, "_stageBGMSetting", bgm);
-		Set(info, "_stageMonsters", new MonsterBase[] { MakePrefab<MonsterBase>("Mon") });
+		Set(info, "_stageMonsters", monsters ? new MonsterBase[] { MakePrefab<MonsterBase>("Mon") } : new MonsterBase[0]);
 		Make<StageManager>().InitStage(new TableDataDef.StageData { stageType = TypeDef.EStagePlayType.BOSS, stagePrefab = "BossStage", monStatID = "MS_B001" });
 	}
 
@@ -72,10 +72,13 @@ public class BossSkillTests : SceneTest {
 		Assert.Equal(1f, monster.transform.position.x, 3);
 	}
 
-	[Fact]
-	public void UnknownStatGivesTheBossItself() {
-		BossStage(3f, 1f);
-		Assert.Same(_boss, new BossSkillSpawnManager(_boss, "MS_X999", TypeDef.EMonsterAppearType.NORMAL).GetMonsterSpawn(1f));
+	// A known stat on a stage with no monsters to spare gives the boss as well.
+	[Theory]
+	[InlineData("MS_X999", true)]
+	[InlineData("MS_N001", false)]
+	public void UnknownStatOrNoMonsterGivesTheBossItself(string statID, bool monsters) {
+		BossStage(3f, 1f, monsters);
+		Assert.Same(_boss, new BossSkillSpawnManager(_boss, statID, TypeDef.EMonsterAppearType.NORMAL).GetMonsterSpawn(1f));
 	}
 
 	static void SetField(object target, System.Type type, string field, object value) {

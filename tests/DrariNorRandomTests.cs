@@ -22,6 +22,7 @@ public class DrariNorRandomTests {
 		var a = new DrariNorRandom();
 		Assert.Equal(new uint[] { 545736098, 2010324742, 3890505984 }, new[] { a.rand32(), a.rand32(), a.rand32() });
 		a.setSeed(42);
+		Assert.Equal(42u, a.getSeed());
 		var b = new DrariNorRandom();
 		b.rand32();
 		b.setSeed(42);
@@ -48,6 +49,7 @@ public class DrariNorRandomTests {
 	public void SyncSetSeed_RepeatsSequenceOnUsedGenerator() {
 		var s = new DrariNorRandomSync();
 		s.setSeed(5);
+		Assert.Equal(5u, s.getSeed());
 		var first = new[] { s.rand32(), s.rand32(), s.rand32() };
 		s.setSeed(5);
 		Assert.Equal(first, new[] { s.rand32(), s.rand32(), s.rand32() });

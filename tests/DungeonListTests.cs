@@ -111,6 +111,7 @@ public class DungeonListTests : SceneTest {
 	public void OpenSelectAndEnter_GoesToReady() {
 		Build();
 		UnlockAll();
+		Info.dungeonResetTime = DateTime.UtcNow.AddSeconds(3600.9);
 		Open();
 		Assert.Equal("Select a dungeon", _name.text);
 		Assert.False(_boss.gameObject.activeSelf);
@@ -126,6 +127,10 @@ public class DungeonListTests : SceneTest {
 		Assert.Equal("500", _exp.text);
 		Assert.True(_enter.enabled);
 		Assert.Equal(Color.white, _enterText.color);
+		// The countdown refresh due since opening leaves the label as it is.
+		System.Threading.Thread.Sleep(1000);
+		Frames(1);
+		Assert.Equal("Ready to enter", _remain.text);
 
 		_popup.ShowRewardEquipToolTip(ToolTipEvent.EventType.DUNGEON_REWARD_EQUIP2);
 		Assert.True(_tip.gameObject.activeSelf);

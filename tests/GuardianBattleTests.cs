@@ -173,6 +173,19 @@ public class GuardianBattleTests : SceneTest {
 		Assert.Equal(exited, exit);
 	}
 
+	// Once the shown guardian's selection is cancelled there is no guardian to save: exit and save leave at once.
+	[Fact]
+	public void NoGuardianShownExitsWithoutAsking() {
+		Open();
+		_gbm.selectedGuardianUID = null;
+		_panel.CheckSelectCanceled("U1");
+		bool exit = false;
+		_panel.SaveCurrentGuardian();
+		_panel.SaveAndExit(() => exit = true);
+		Assert.True(exit);
+		Assert.False(_dialog.gameObject.activeSelf);
+	}
+
 	[Theory]
 	[InlineData(2, 50, 0.25f, "25.0%", "55", "1,100", "110")]
 	[InlineData(10, 0, 1f, "Max", "117", "2,357", "235")]

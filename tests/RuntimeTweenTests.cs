@@ -79,10 +79,15 @@ public class RuntimeTweenTests : SceneTest {
 		Time.timeScale = 0f;
 		scaler.Play(1f, 3f, 0.5f);
 		Frames(2);
-		Assert.Equal(new Vector3(1.8f, 1.8f, 0f), scaler.transform.localScale);
+		Assert.Equal(new Vector3(1.8f, 1.8f, 1f), scaler.transform.localScale);
 		Assert.True(scaler.playing);
 		Frames(3);
-		Assert.Equal(new Vector3(3f, 3f, 0f), scaler.transform.localScale);
+		Assert.Equal(new Vector3(3f, 3f, 1f), scaler.transform.localScale);
+		Assert.False(scaler.playing);
+		// No time: the target is set at once.
+		scaler.Play(new Vector2(2f, 3f), 0f);
+		Frames(1);
+		Assert.Equal(new Vector3(2f, 3f, 1f), scaler.transform.localScale);
 		Assert.False(scaler.playing);
 	}
 

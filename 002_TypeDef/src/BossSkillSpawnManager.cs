@@ -75,7 +75,7 @@ public class BossSkillSpawnManager : MonsterSpawnManager
             }
         }
 
-        return monster;
+        return ( monster != null ) ? monster : _boss;
     }
 
 }

@@ -53,7 +53,7 @@ public class DrariNorRandom
 	
 	public uint getSeed()
 	{
-		return m_w;
+		return m_z;
 	}
 	
 	public uint rand32() /* 32 bits of randomness */

@@ -60,7 +60,7 @@ public class DrariNorRandomSync
 	public uint getSeed()
 	{
 		lock (lockobj) {
-			return m_w;
+			return m_z;
 		}
 	}
 	

@@ -386,7 +386,7 @@ public class GBattleGuardianSettingUI : MonoBehaviour {
     public void SaveCurrentGuardian() {
         if (UsedDefencePoint + _otherDP > SingletonBase<GuardianBattleManager>.Instance.totalDefencePoint)
             SingletonBase<PlayInfomation>.Instance.topmostUI.ShowNoticeDialogue(EPopupButtonType.OK, "547");
-        else if (isChangedSetting || CheckAllChanged()) {
+        else if (null != currentGuardian && (isChangedSetting || CheckAllChanged())) {
             SingletonBase<PlayInfomation>.Instance.topmostUI.ShowNoticeDialogue(EPopupButtonType.YES_NO, "492",
                 new EventDelegate.Callback(() => {
                     SaveCurrentSetting(true);
@@ -400,7 +400,7 @@ public class GBattleGuardianSettingUI : MonoBehaviour {
     /// and does not exit. No discards the edits and exits. Cancel does neither.
     /// </summary>
     public void SaveAndExit(EventDelegate.Callback callback) {
-        if (isChangedSetting || CheckAllChanged()) {
+        if (null != currentGuardian && (isChangedSetting || CheckAllChanged())) {
             SingletonBase<PlayInfomation>.Instance.topmostUI.ShowNoticeDialogue(EPopupButtonType.YES_NO_CANCEL, "492",
                 new EventDelegate.Callback(() => {
                     if (UsedDefencePoint + _otherDP > SingletonBase<GuardianBattleManager>.Instance.totalDefencePoint)

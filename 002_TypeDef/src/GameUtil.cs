@@ -423,10 +423,12 @@ public class GameUtil : MonoBehaviour {
 
 	public void EmergencyScreenOn() {
 		// The flag prevents a second pulse coroutine. Turning it off only clears the flag, and the
-		// coroutine ends at its next loop check.
+		// coroutine ends at its next loop check; turned on again before that, the old one is
+		// stopped by name.
 		if(_emergencyOn == false) {
 			_emergencyOn = true;
-			StartCoroutine(EmergencyScreenEffect());
+			StopCoroutine("EmergencyScreenEffect");
+			StartCoroutine("EmergencyScreenEffect");
 		}
 	}
 

@@ -52,7 +52,7 @@ public class ItemOptionPlayer : MonoBehaviour {
 			if(_optionDatas[i]!=null && _optionDatas[i].optionType==itemOption)
 			{
 				// Only the first slot with a matching type is used.
-				return _itemOptions[i].Play();
+				return _itemOptions[i] != null && _itemOptions[i].Play();
 			}
 		}
 		return false;

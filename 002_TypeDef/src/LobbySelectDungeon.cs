@@ -155,9 +155,11 @@ public class LobbySelectDungeon : PopupUIBase
 		}
 		if (_selectedDungeondata != null)
 		{
-			// A playable dungeon shows a fixed label in place of the reset countdown.
+			// A playable dungeon shows a fixed label in place of the reset countdown, and the
+			// countdown's refresh is dropped so it does not overwrite the label.
 			if (SingletonBase<PlayInfomation>.Instance.IsPlayableDungeon(_selectedDungeondata.stageID))
 			{
+				_updateDate = null;
 				_remainTimeText.text = SingletonBase<DataManager>.Instance.stringTable["292"];
 			}
 			else

@@ -74,8 +74,7 @@ public class RuntimeChangeScale : MonoBehaviour {
 		
 		_startScale = startScale;
 		_targetScale = targetScale;
-		// Assigning a Vector2 sets localScale z to 0.
-		transform.localScale = _startScale;
+		transform.localScale = new Vector3(_startScale.x, _startScale.y, transform.localScale.z);
 		
 		Play();
 	}
@@ -100,7 +99,12 @@ public class RuntimeChangeScale : MonoBehaviour {
 		// 스케일 변경 속도 계산(스케일 변경은 스케일을 시간으로 나누어 주는 방향으로 사용)
 		_scaleSpeed = _targetScale - _startScale;
 		// Speed is scale change per second. For example, going from 1 to 3 over 0.5 s gives a
-		// speed of 4 per second. A scaleTime of 0 divides by zero.
+		// speed of 4 per second. A scaleTime of 0 sets the target at once.
+		if (_scaleTime <= 0f) {
+			transform.localScale = new Vector3(_targetScale.x, _targetScale.y, transform.localScale.z);
+			_playing = false;
+			return;
+		}
 		_scaleSpeed /= _scaleTime;
 
 		// If start and target are equal, playing is not set and nothing happens.

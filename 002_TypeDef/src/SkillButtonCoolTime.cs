@@ -33,7 +33,7 @@ public class SkillButtonCoolTime : MonoBehaviour {
             if (!_readyUse && (_currentCoolTime <= 0f || _skillCoolTime <= 0f)) {
                 TurnOn();
             }
-            else {
+            else if (_currentCoolTime > 0f) {
                 // The fill grows as time runs out, e.g. 10s total with 4s left gives 0.6.
                 FillImage((_skillCoolTime - currentCoolTime) / _skillCoolTime);
                 if (_readyUse) {

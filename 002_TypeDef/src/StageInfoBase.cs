@@ -54,7 +54,7 @@ public abstract class StageInfoBase : MonoBehaviour
 	public MonsterBase GetMonster()
 	{
 		int selectedPool = Random.Range(0, monsterPool.Count);
-		// With no pools the loop never runs and the line after it indexes an empty list.
+		// With no pools the loop never runs and there is no monster to give.
 		for(int i=0; i<monsterPool.Count; ++i)
 		{
 			if(monsterPool[selectedPool] != null)
@@ -70,7 +70,7 @@ public abstract class StageInfoBase : MonoBehaviour
 			}
 		}
 		// When every pool is busy, the last pool checked is asked again with both flags set.
-		return monsterPool[selectedPool].UsablePoolData<MonsterBase>(true, true);
+		return (monsterPool.Count > 0) ? monsterPool[selectedPool].UsablePoolData<MonsterBase>(true, true) : null;
 	}
 	
 	public StageSetting ChangeStageSetting(string stageSettingPath)

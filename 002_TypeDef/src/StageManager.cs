@@ -129,8 +129,7 @@ public class StageManager : MonoBehaviour {
 				// from 90 total stat-ups (0.2 + 0.01 * 30).
 				if(this.stageNoteInterval > 0.45f)
 				{
-					if(this.stageNoteInterval >= 0.50f)
-						this.challengeGhostMode = true;
+					this.challengeGhostMode = (this.stageNoteInterval >= 0.50f);
 					
 					this.stageNoteInterval = 0.45f;
 				}

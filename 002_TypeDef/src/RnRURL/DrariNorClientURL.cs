@@ -11,8 +11,8 @@ namespace RnRURL
         /// keep that split, or a double or missing slash results.
         /// </summary>
         public const string baseURL = "https://gl.game.example/";
-        public const string dataURL = "http://data.game.example/fb/gl/";
-        public const string linkURL = "http://link.game.example/fb/html/";
+        public const string dataURL = "https://data.game.example/fb/gl/";
+        public const string linkURL = "https://link.game.example/fb/html/";
         /// <summary>
         /// The platform segment is fixed at compile time, not chosen at runtime. Only the notice
         /// path uses it.
