@@ -39,23 +39,23 @@ public class GuardianBattleDropObjectTable
             var k = 0;
             // Column order is fixed; k advances once per field, so inserting or moving a column
             // shifts every later field.
-            var temp = csvFile[i, k++].Trim();
+            var cell = csvFile[i, k++].Trim();
 
             // A first cell of "END" in any case stops loading, so rows after it are ignored.
-            if (string.Equals(temp.ToUpper(), "END")) break;
+            if (string.Equals(cell.ToUpper(), "END")) break;
 
             var newData = new TableDataDef.GuardianBattleDropObjectData();
 
-            newData.id = temp;
+            newData.id = cell;
             newData.objectPrefab = csvFile[i, k++].Trim();
 
-            temp = csvFile[i, k++];
-            newData.adventStage = string.Equals(temp.ToUpper(), "NONE")? null: temp;
+            cell = csvFile[i, k++];
+            newData.adventStage = string.Equals(cell.ToUpper(), "NONE")? null: cell;
 
             newData.angle = float.Parse(csvFile[i, k++]);
 
-            temp = csvFile[i, k++];
-            newData.needCost = string.Equals(temp.ToUpper(), "NONE") ? null : temp;
+            cell = csvFile[i, k++];
+            newData.needCost = string.Equals(cell.ToUpper(), "NONE") ? null : cell;
 
             newData.needDefencePoint = int.Parse(csvFile[i, k++]);
             newData.difficult = int.Parse(csvFile[i, k++]);

@@ -118,7 +118,7 @@ namespace DrariNorClientDelegate
 
     public delegate void Friend_Search(bool ok, NetParam.FriendData[] resultList);
 
-    public delegate void Friend_SendFriendJewel(bool ok, NetParam.SendFriendJewel friendProfile, string errType);
+    public delegate void Friend_SendFriendJewel(bool ok, NetParam.SendFriendJewel sendFriendJewel, string errType);
 
     public delegate void Friend_SentFriendJewelList(bool ok, NetParam.SentFriendJewelInfo[] sentList);
 

@@ -508,12 +508,12 @@ namespace JSON {
 		// var newobject = jsonobj.toAnonymousObject ( dummy );
 		//
 		public T toAnonymousObject<T> ( T ignored ) {
-			PropertyInfo[] fields = ignored.GetType ().GetProperties ();
-			object[] args = new object[fields.Length];
-			for ( int i = 0; i < fields.Length; i ++ ) {
-				JsonObject val = this[ fields[i].Name ];
+			PropertyInfo[] props = ignored.GetType ().GetProperties ();
+			object[] args = new object[props.Length];
+			for ( int i = 0; i < props.Length; i ++ ) {
+				JsonObject val = this[ props[i].Name ];
 				args[ i ] = typeof(JsonObject).GetMethod ( "convert" )
-					.MakeGenericMethod ( new Type[]{fields[i].PropertyType} )
+					.MakeGenericMethod ( new Type[]{props[i].PropertyType} )
 						.Invoke ( val, null);
 			}
 			// The constructor arguments follow the property order from GetProperties, which for
@@ -799,7 +799,7 @@ namespace JSON {
 							return null;
 						}
 						
-						string tmp = string.Empty
+						string hex = string.Empty
 							+ json[ idx ]
 							+ json [ idx +1 ]
 							+ json [ idx +2 ]
@@ -809,7 +809,7 @@ namespace JSON {
 						
 						//文字を16進数値として読み取れるか
 						int val;
-						if ( ! int.TryParse(tmp, System.Globalization.NumberStyles.HexNumber, null, out val )) {
+						if ( ! int.TryParse(hex, System.Globalization.NumberStyles.HexNumber, null, out val )) {
 							return null;
 						}
 						str += System.Convert.ToChar ( val);

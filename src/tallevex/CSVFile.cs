@@ -75,20 +75,20 @@ namespace tallevex
 		{
 			if (bTrim)
 			{
-				bool b = true;
+				bool isLastRow = true;
 				for (int i = data_.Count - 1; i >= 0; i--)
 				{
 					// Only the row that is currently last may be dropped. Because removal shortens
 					// data_, a run of trailing empty rows is removed one after another, while an
 					// empty row followed by content stays.
-					b = (i == data_.Count - 1);
+					isLastRow = (i == data_.Count - 1);
 
 					ArrayList arrayList = (ArrayList)data_[i];
 					while (arrayList.Count > 0 && ((string)arrayList[arrayList.Count - 1]).CompareTo("") == 0)
 					{ // remove last empty columns
 						arrayList.RemoveAt(arrayList.Count - 1);
 					}
-					if (b && arrayList.Count == 0){ // remove empty row
+					if (isLastRow && arrayList.Count == 0){ // remove empty row
 						data_.RemoveAt(i);
 					}
 				}
@@ -134,9 +134,9 @@ namespace tallevex
 			return load(filename, true);
 		}
 		// 文字列からデータ読込
-		public bool loadFromString(string filename)
+		public bool loadFromString(string data)
 		{
-			return loadFromString(filename, true);
+			return loadFromString(data, true);
 		}
 		public bool loadFromStream(StreamReader sr)
 		{
@@ -157,7 +157,7 @@ namespace tallevex
 			{
 				for (int i = 0; i < data.Length; i++)
 				{
-					char ch = (char)data[i];
+					char ch = data[i];
 					parse(ch);
 				}
 				// End of input in START after a trailing comma, or in QUOTE (an unclosed quote),
@@ -182,17 +182,17 @@ namespace tallevex
 						// empty cells no longer count.
 						rowCount = 0;
 						colCount = 0;
-						bool b = true;
+						bool isLastRow = true;
 						for (int i = data_.Count - 1; i >= 0; i--)
 						{ // remove empty row
-							b = (i == data_.Count - 1);
+							isLastRow = (i == data_.Count - 1);
 
 							ArrayList arrayList = (ArrayList)data_[i];
 							while (arrayList.Count > 0 && ((string)arrayList[arrayList.Count - 1]).CompareTo("") == 0)
 							{ // remove last empty columns
 								arrayList.RemoveAt(arrayList.Count - 1);
 							}
-							if (b && arrayList.Count == 0){ // remove empty row
+							if (isLastRow && arrayList.Count == 0){ // remove empty row
 								// remove empty row
 								data_.RemoveAt(i);
 							}
@@ -240,17 +240,17 @@ namespace tallevex
 					if (bTrim){
 						rowCount = 0;
 						colCount = 0;
-						bool b = true;
+						bool isLastRow = true;
 						for (int i = data_.Count - 1; i >= 0; i--)
 						{ // remove empty row
-							b = (i == data_.Count - 1);
+							isLastRow = (i == data_.Count - 1);
 
 							ArrayList arrayList = (ArrayList)data_[i];
 							while (arrayList.Count > 0 && ((string)arrayList[arrayList.Count - 1]).CompareTo("") == 0)
 							{ // remove last empty columns
 								arrayList.RemoveAt(arrayList.Count - 1);
 							}
-							if (b && arrayList.Count == 0){ // remove empty row
+							if (isLastRow && arrayList.Count == 0){ // remove empty row
 								// remove empty row
 								data_.RemoveAt(i);
 							}
