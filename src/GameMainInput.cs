@@ -64,11 +64,11 @@ public class GameMainInput : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// After value seconds plays the lane's hit effect for a judged hit (not MISS or MAX).
+	/// After delay seconds plays the lane's hit effect for a judged hit (not MISS or MAX).
 	/// </summary>
-	public void AreaInputAction(TypeDef.ENoteResult result, TypeDef.ENotePositionType positionType, TypeDef.ENoteColorType colorType, float value) {
+	public void AreaInputAction(TypeDef.ENoteResult result, TypeDef.ENotePositionType positionType, TypeDef.ENoteColorType colorType, float delay) {
 		if(result != TypeDef.ENoteResult.MISS && result != TypeDef.ENoteResult.MAX) {
-			StartCoroutine(PlayHitEffect(positionType == TypeDef.ENotePositionType.UP ? _upHitEffect : _downHitEffect, value));
+			StartCoroutine(PlayHitEffect(positionType == TypeDef.ENotePositionType.UP ? _upHitEffect : _downHitEffect, delay));
 		}
 	}
 

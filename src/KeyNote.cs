@@ -158,12 +158,12 @@ public abstract class KeyNote : MonoBehaviour {
 		else { _keyNote.transform.localScale = Vector3.one; }
 
 		// Half the screen width, the centre.
-		float screenWidth =  PlayInfomation.Instance.topmostUI.screenWidth/2;
+		float screenCenterX =  PlayInfomation.Instance.topmostUI.screenWidth/2;
 		float outDirection = 1.3f;
-		if(notePos.x > screenWidth) {outDirection *= -1;}
+		if(notePos.x > screenCenterX) {outDirection *= -1;}
 		// Destination is 1.3 half-widths beyond the centre on the side away from the spawn, e.g.
 		// width 1000 spawning left gives 1150, right gives -150.
-		_noteDestPosX = (screenWidth + (screenWidth*outDirection));
+		_noteDestPosX = (screenCenterX + (screenCenterX*outDirection));
 		// The x scale is mirrored so the sprite faces its direction of travel.
 		if(outDirection > 0) {Vector3 scale = noteTransform.localScale; scale.x = -1; noteTransform.localScale = scale;}
 		else {Vector3 scale = noteTransform.localScale; scale.x = 1; noteTransform.localScale = scale;}

@@ -35,11 +35,11 @@ public class KeyNote_Drag : KeyNote
 		// Runs only after an accepted press, so an untouched note is left to the base class.
 		if( _dragStartTime > 0f )
 		{
-			float	chargingTime = Time.time - _dragStartTime;
+			float	dragElapsedTime = Time.time - _dragStartTime;
 
 			// With the default 0.1 s, a press at t=5.00 that has not swiped by t=5.10 ends as
 			// MISS.
-			if( chargingTime >= _draggingTime )
+			if( dragElapsedTime >= _draggingTime )
 			{
                 DragEnd( TypeDef.ENoteResult.MISS, UICamera.currentCamera.ScreenToWorldPoint( _pressPos ) );
 			}

@@ -130,9 +130,9 @@ public class KeyNote_Hold : KeyNote
 
 		if( _dragStartTime > 0f )
 		{
-			float	chargingTime = Time.time - _dragStartTime;
+			float	dragElapsedTime = Time.time - _dragStartTime;
 
-			if( chargingTime >= _draggingTime )
+			if( dragElapsedTime >= _draggingTime )
 			{
                 DragEnd( TypeDef.ENoteResult.MISS, UICamera.currentCamera.ScreenToWorldPoint( _pressPos ) );
 			}
@@ -160,7 +160,7 @@ public class KeyNote_Hold : KeyNote
         _dragDirection       = Vector2.zero;
 
 		// Init resets the grey tint set by FailedHoldNote, since the instance is reused.
-		Color color = new Color( 1, 1, 1, 1 );;
+		Color color = Color.white;
         _keyNote.Sprite.color      = color;
         _holdEndNote.Sprite.color  = color;
         _holdBand.color            = color;

@@ -72,11 +72,11 @@ public class RandomObject
 			if(_intervalMax < _intervalMin) _intervalMax = _intervalMin;
 			
 			// 생성 높이값 월드값으로 변경
-			Transform _objectParent = _randomObject.transform.parent;
+			Transform prefabParent = _randomObject.transform.parent;
 			// Heights are set relative to the prefab's parent and become world values here;
 			// calling this twice would add the offset twice.
-			_heightMin += _objectParent.transform.position.y;
-			_heightMax += _objectParent.transform.position.y;
+			_heightMin += prefabParent.transform.position.y;
+			_heightMax += prefabParent.transform.position.y;
 			
 			_layerWidth = layerWidth;
 			

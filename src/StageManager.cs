@@ -149,8 +149,8 @@ public class StageManager : MonoBehaviour {
 				TypeDef.GuardianInfo guardianInfo = GuardianBattleManager.Instance.targetGuardianInfo;
 				if(guardianInfo != null)
 				{
-					int tmpATK,tmpHP, tmpDEX, definition;
-					DataManager.Instance.itemGrowTable.GuardianStatus(guardianInfo.itemData, guardianInfo.level, out tmpATK, out tmpHP, out tmpDEX, out definition);
+					int tmpATK,tmpHP, tmpDEX, dp;
+					DataManager.Instance.itemGrowTable.GuardianStatus(guardianInfo.itemData, guardianInfo.level, out tmpATK, out tmpHP, out tmpDEX, out dp);
 					
 					this.monATK = tmpATK;
 					this.monHP  = tmpHP;
