@@ -11,7 +11,7 @@ public class GameObjectDataPool {
 
 	public GameObjectDataPool(int poolSize, GameObject original, Transform parent = null) {
 		for(int i = 0; i < poolSize; i++) {
-			GameObject copy = Object.Instantiate(original) as GameObject;
+			GameObject copy = Object.Instantiate(original);
 			copy.transform.parent = parent;
 			copy.SetActive(false);
 			_pool.Add(copy);

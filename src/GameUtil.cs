@@ -105,7 +105,7 @@ public class GameUtil : MonoBehaviour {
 	/// </summary>
 	static public GameObject SafeInstantiate(GameObject original, bool bActive, GameObject parent = null) {
 		if(original != null) {
-			GameObject ins_obj = (GameObject)(Instantiate(original));
+			GameObject ins_obj = Instantiate(original);
 			if(ins_obj != null) {
 				_runtimeInstantiateObject.Add(ins_obj);
 
@@ -127,7 +127,7 @@ public class GameUtil : MonoBehaviour {
 
 	static public T SafeInstantiate<T>(T original, bool bActive = true, GameObject parent = null) where T : Component {
 		if(original != null) {
-			T comp = (T)(Instantiate(original));
+			T comp = Instantiate(original);
 			if(comp != null) {
 				_runtimeInstantiateObject.Add(comp.gameObject);
 

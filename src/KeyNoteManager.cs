@@ -94,7 +94,7 @@ public class KeyNoteManager : MonoBehaviour {
 			if(!note.gameObject.activeSelf && note.GetType() == prefab.GetType()) { keyNote = note; break; }
 		}
 		if(keyNote == null) {
-			keyNote = Instantiate(prefab) as KeyNote;
+			keyNote = Instantiate(prefab);
 			_keyNotes.Add(keyNote);
 		}
 		keyNote.transform.parent = _noteRoot;

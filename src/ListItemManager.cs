@@ -32,7 +32,7 @@ public class ListItemManager : MonoBehaviour {
 		if(_itemList == null) {
 			_itemList = new ListItemBase[CreateItemList()];
 			for(int i = 0; i < _itemList.Length; i++) {
-				ListItemBase item = (ListItemBase)Instantiate(_itemPrefab);
+				ListItemBase item = Instantiate(_itemPrefab);
 				item.transform.parent = _grid.transform;
 				item.OnItemSelected = ItemSelected;
 				_itemList[i] = item;

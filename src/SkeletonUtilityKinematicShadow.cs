@@ -18,7 +18,7 @@ public class SkeletonUtilityKinematicShadow : MonoBehaviour
     {
         // The clone is made before this object's joints, bodies and colliders are destroyed below,
         // so the copy still has them.
-        shadowRoot = Instantiate(gameObject) as GameObject;
+        shadowRoot = Instantiate(gameObject);
         if (hideShadow)
             shadowRoot.hideFlags = HideFlags.HideInHierarchy;
 
