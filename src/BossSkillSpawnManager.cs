@@ -49,8 +49,8 @@ public class BossSkillSpawnManager : MonsterSpawnManager
                 // target position
                 Vector3 pos = monster.unitTransform.position;  // type 별 다른 값이 됨.
                 // Holds the attack target x; only its x is changed from the start position.
-                Vector2 scale = pos;
-                scale.x = PlayerCharacter.Instance.character.BossBattleAttackPosX;
+                Vector2 targetPos = pos;
+                targetPos.x = PlayerCharacter.Instance.character.BossBattleAttackPosX;
 
                 if( _mosnterAppearType == TypeDef.EMonsterAppearType.NORMAL )
                 {
@@ -65,13 +65,13 @@ public class BossSkillSpawnManager : MonsterSpawnManager
                     pos.x = UnityEngine.Random.Range( _boss.BossBattleAttackPosX, _boss.backPositionX ); 
                     // Time to walk from a random point between the boss's attack and back
                     // positions to the target, e.g. 6 units at speed 3 takes 2 s.
-                    time = Mathf.Abs( scale.x - pos.x ) / GameSetting.Instance.defaultMonSpeed;
+                    time = Mathf.Abs( targetPos.x - pos.x ) / GameSetting.Instance.defaultMonSpeed;
                 }
                 
                 // One unit in front of the boss in z.
                 pos.z = _boss.unitTransform.position.z - 1f;
                 monster.unitTransform.position = pos;
-                monster.Appearance( pos, scale, time, false, false, _mosnterAppearType, pos );
+                monster.Appearance( pos, targetPos, time, false, false, _mosnterAppearType, pos );
             }
         }
 

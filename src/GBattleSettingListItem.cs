@@ -90,9 +90,9 @@ public class GBattleSettingListItem : ListItemBase
 		}
 	}
 
-	public void SetUsed(bool selected)
+	public void SetUsed(bool used)
 	{
-		_usedImage.gameObject.SetActive(selected);
+		_usedImage.gameObject.SetActive(used);
 	}
 
 	public void Unselect()

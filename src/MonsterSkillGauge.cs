@@ -90,18 +90,17 @@ public class MonsterSkillGauge : MonoBehaviour
 
     IEnumerator ConditionUpEffect()
     {
-        float atbAlpha = 5.0f;
+        float alphaSpeed = 5.0f;
         this._stageGaugeBack.alpha = 0.0f;
         // Alpha climbs at 5 per second to 1 (about 0.2s), flips sign, then falls back to 0 and the
         // loop ends: a flash of about 0.4s.
-        while (atbAlpha != 0)
+        while (alphaSpeed != 0)
         {
-            float delta = Time.deltaTime * atbAlpha;
-            this._stageGaugeBack.alpha += delta;
+            this._stageGaugeBack.alpha += Time.deltaTime * alphaSpeed;
 
             if (this._stageGaugeBack.alpha >= 1.0f)
             {
-                atbAlpha *= -1.0f;
+                alphaSpeed *= -1.0f;
                 this._stageGaugeBack.alpha = 1.0f;
             }
             else if (this._stageGaugeBack.alpha <= 0.0f)

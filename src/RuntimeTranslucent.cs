@@ -86,7 +86,7 @@ public class RuntimeTranslucent : MonoBehaviour {
 			}
 		}
 
-		// nguil 이미지 알파값 적용
+		// ngui 이미지 알파값 적용
 		if (_nguiSprites != null) {
 			for (int i = 0; i < _nguiSprites.Length; i++) {
 				if (_nguiSprites[i] != null) {

@@ -84,8 +84,7 @@ public class SkillButtonCharge : MonoBehaviour {
             GameScript.Instance.gameState != TypeDef.EGameState.PAUSE) {
             if (OnUseSkill != null && _skillOn) {
                 // Charge is spent only when the callback reports the skill was used.
-                var use = OnUseSkill();
-                if (use) {
+                if (OnUseSkill()) {
                     _skillOn = false;
                     currentCharge = 0f;
                     GameUtil.Instance.StopParticle(_fillMaxLoopEffect);

@@ -138,8 +138,7 @@ public class SkillButtonCoolTime : MonoBehaviour {
             // Fires only at zero time. The full cooldown restarts only if the callback reports the
             // skill was used.
             if (OnUseSkill != null && currentCoolTime <= 0f) {
-                var use = OnUseSkill();
-                if (use) {
+                if (OnUseSkill()) {
                     currentCoolTime = _skillCoolTime;
                 }
             }
@@ -149,8 +148,7 @@ public class SkillButtonCoolTime : MonoBehaviour {
     public void SetCoolTimeText(float cooltime) {
         if (_coolTimeLabel != null) {
             // Rounds up, so 0.2s left still shows "1" and "0" never shows while counting.
-            int mCooltime = Mathf.CeilToInt(cooltime);
-            _coolTimeLabel.text = string.Format("{0}", mCooltime);
+            _coolTimeLabel.text = string.Format("{0}", Mathf.CeilToInt(cooltime));
         }
     }
 

@@ -48,7 +48,7 @@ public class SlideSwitchButton : MonoBehaviour
 		// Keeps the tween from running on its own until a state change drives it.
 		_switchPoint.enabled = false;
 
-        ShowCostumeCheckProcess(false);
+        ApplySwitchState(false);
         AudioManager.Instance.AndroidLoadSound(_onSound, _offSound);
     }
 
@@ -60,21 +60,21 @@ public class SlideSwitchButton : MonoBehaviour
 		if (_switchOn != switchOn)
 		{
 			_switchOn = switchOn;
-			ShowCostumeCheckProcess(false);
+			ApplySwitchState(false);
 		}
 	}
 
     public void OnSwitchClick()
     {
         _switchOn = !_switchOn;
-		ShowCostumeCheckProcess(true);
+		ApplySwitchState(true);
     }
 
 	/// <summary>
 	/// Also calls the on or off callback, so InitSwitch and UpdateSwitch fire it too, not only
 	/// clicks.
 	/// </summary>
-	private void ShowCostumeCheckProcess(bool playAnimation)
+	private void ApplySwitchState(bool playAnimation)
 	{
 		if (_switchOn)
 		{
