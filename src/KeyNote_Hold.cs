@@ -352,8 +352,8 @@ public class KeyNote_Hold : KeyNote
 				}
 				else
 				{
-					// Letting go early ends with the press judgement unless the end has already
-					// passed the check point.
+					// Letting go before the end reaches the check point ends as MISS; otherwise the
+					// press judgement stands.
 					if( _holdDistance > 0f )
 					{
 						// 이전 프레임에서 int MISS. CHECHPOINT 이동 시 파괴되지 않아 홀드 바 남아 있는 경우 존재.
@@ -364,7 +364,7 @@ public class KeyNote_Hold : KeyNote
 						}
 					}
 
-					// Ends with the stored result, which FailedHoldNote may have just set to MISS.
+					// Ends with the stored result, which may have just been set to MISS above.
 					NoteEnd( _holdingResultType, false );
 				}
 			}

@@ -85,7 +85,7 @@ public class PopUpDialogue : PopupUIBase
 	AudioClip _openSound;
 
 	/// <summary>
-	/// The back key is refused for NO_BUTTON and for single-button types that carry a callback, so
+	/// The back key is refused for NO_BUTTON and for OK, YES and RETRY when they carry a callback, so
 	/// that callback only runs from an actual tap. Every other type reaches ClosePopup.
 	/// </summary>
 	public override bool isBackButtonAction

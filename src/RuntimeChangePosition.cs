@@ -77,9 +77,8 @@ public class RuntimeChangePosition : MonoBehaviour {
 		Vector3 originalPos = _thisTransform.position;
 		Vector3 originalLocalPos = _thisTransform.localPosition;
 
-		// Unity has no direct local-to-world conversion for a point here, so the inspector target
-		// is applied as localPosition to read its world position, and the real local position is
-		// then put back.
+		// The inspector target is local, so it is applied as localPosition to read its world
+		// position, and the real local position is then put back.
 		_thisTransform.localPosition = _targetPosition;
 		_destPosition = _thisTransform.position;
 

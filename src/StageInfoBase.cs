@@ -69,7 +69,7 @@ public abstract class StageInfoBase : MonoBehaviour
 				if(selectedPool >= monsterPool.Count) selectedPool = 0;
 			}
 		}
-		// When every pool is busy, the last pool checked is asked again with both flags set.
+		// When every pool is busy, the first pool checked is asked again with both flags set.
 		return (monsterPool.Count > 0) ? monsterPool[selectedPool].UsablePoolData<MonsterBase>(true, true) : null;
 	}
 	

@@ -194,7 +194,7 @@ namespace DrariNorClientDelegate
     public delegate void Item_EquipItem(bool ok, string charUID, string equipType, string itemUID);
 
     /// <summary>
-    /// The only callback with no ok flag: it receives just the item UID array.
+    /// A callback with no ok flag: it receives just the item UID array.
     /// </summary>
     public delegate void Item_LockInfo(string[] itemUID);
 

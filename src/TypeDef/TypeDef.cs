@@ -299,7 +299,7 @@ namespace TypeDef
 		TUTORIAL,
 		
 		/// <summary>
-		/// NONE is last (15), not 0. A default EFacebookType is ACHIEVEMENT_CHAR_LV.
+		/// NONE is last (16), not 0. A default EFacebookType is ACHIEVEMENT_CHAR_LV.
 		/// </summary>
 		NONE
 	}
@@ -499,9 +499,6 @@ namespace TypeDef
 		NOTE_PERFECT_RATE,		// 노트 퍼펙트 수
 		NOTE_GREAT_RATE,		// 노트 그레이트 수
 		MONSTER_KILL_COUNT,		// 몬스터 처치 수
-		/// <summary>
-		/// The Korean comment counts chain achievements, matching CHAIN_COUNT.
-		/// </summary>
 		CHAIN_COUNT,			// 초이스 달성 횟수
 		REMAIN_TIME,			// 주어진 시간 종료 보스 처치
 		KEEP_NEAR_RANGE,		// 일정범위 근접 유지

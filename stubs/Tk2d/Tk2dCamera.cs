@@ -6,7 +6,7 @@ public class tk2dCameraSettings {
 	// One world unit is 100 native pixels, for the camera and for sprite sizes alike.
 	internal const float pixelsPerMeter = 100f;
 
-	// 1 so that GameUtil's pixel <-> world conversions, which divide by it, give world units.
+	// 1 so that GameUtil's pixel <-> world conversions, which scale by it, give world units.
 	public float orthographicSize = 1f;
 }
 
