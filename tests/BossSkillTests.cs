@@ -37,7 +37,7 @@ public class BossSkillTests : SceneTest {
 		Make<StageManager>().InitStage(new TableDataDef.StageData { stageType = TypeDef.EStagePlayType.BOSS, stagePrefab = "BossStage", monStatID = "MS_B001" });
 	}
 
-	// Job 15: a NORMAL helper spawns reactionTime away from the note line (side by the line's half of the
+	// A NORMAL helper spawns reactionTime away from the note line (side by the line's half of the
 	// screen) and walks to the player at the monster speed, crossing the line after reactionTime.
 	[Theory]
 	[InlineData(3f, 1f, 5f)]
@@ -85,7 +85,7 @@ public class BossSkillTests : SceneTest {
 		type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 	}
 
-	// Job 16: one of the animation names, the effect hidden at the boss centre, the sound loaded until release.
+	// One of the animation names, the effect hidden at the boss centre, the sound loaded until release.
 	[Fact]
 	public void SkillResourcesAreSetUpAndReleased() {
 		BossStage(3f, 1f);

@@ -36,7 +36,7 @@ public class GameUtilTests : SceneTest {
 		return util;
 	}
 
-	// Job 18: spawns go under the runtime root (or the parent) and die with GameUtil; a one-shot effect
+	// Spawns go under the runtime root (or the parent) and die with GameUtil; a one-shot effect
 	// animation hides when it ends; a shake puts the camera back.
 	[Fact]
 	public void SpawnsAreTrackedAndEffectsEnd() {

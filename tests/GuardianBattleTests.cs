@@ -7,7 +7,7 @@ using GI = TypeDef.GuardianInfo;
 using SI = TypeDef.GuardianInfo.SkillInfo;
 
 /// <summary>
-/// Guardian battle setup (job 23) and melody ball preview (job 24): the setting screen, its confirm
+/// Guardian battle setup and melody ball preview: the setting screen, its confirm
 /// dialogs and the game-server stand-in.
 /// </summary>
 public class GuardianBattleTests : SceneTest {

@@ -13,7 +13,7 @@ public class KinematicShadowTests : SceneTest {
 		return bone.transform;
 	}
 
-	// Job 29: a physics shadow is built beside the utility (anchors scaled by 2); the animated bones lose
+	// A physics shadow is built beside the utility (anchors scaled by 2); the animated bones lose
 	// their physics and take their shadow bones' local pose each step; the shadow follows the unit.
 	[Fact]
 	public void AnimatedBonesFollowTheirShadow() {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 public class RuntimeTweenTests : SceneTest {
-	// Job 17: a mover plays when activated, from its local start to its local target at its speed per axis,
+	// A mover plays when activated, from its local start to its local target at its speed per axis,
 	// then reports the finish and deactivates itself.
 	[Fact]
 	public void MoverPlaysOnActivationAndDeactivatesAtItsTarget() {
@@ -92,18 +92,18 @@ public class RuntimeTweenTests : SceneTest {
 	}
 
 	tk2dSprite _sprite;
-	UISprite _label;
+	UISprite _nguiSprite;
 	Material _material;
 
 	RuntimeTranslucent Fader(float speed = 1f, bool auto = false) {
 		RuntimeTranslucent fader = MakeInactive<RuntimeTranslucent>();
 		_sprite = Make<tk2dSprite>("Sprite", fader.transform);
-		_label = Make<UISprite>("Icon", fader.transform);
+		_nguiSprite = Make<UISprite>("Icon", fader.transform);
 		MeshRenderer model = Make<MeshRenderer>("Model", fader.transform);
 		model.material.color = Color.red;
 		_material = model.material;
 		Set(fader, "_tk2dSprites", new tk2dBaseSprite[] { _sprite });
-		Set(fader, "_nguiSprites", new UISprite[] { _label });
+		Set(fader, "_nguiSprites", new UISprite[] { _nguiSprite });
 		Set(fader, "_models", new GameObject[] { model.gameObject });
 		Set(fader, "_translucentSpeed", speed);
 		Set(fader, "_playAutomatically", auto);
@@ -111,7 +111,7 @@ public class RuntimeTweenTests : SceneTest {
 		return fader;
 	}
 
-	// Job 17: a fade out acts on sprites and model materials, then deactivates; a destroying fade is final.
+	// A fade out acts on sprites and model materials, then deactivates; a destroying fade is final.
 	[Fact]
 	public void FadeOutReachesZeroThenDeactivates() {
 		RuntimeTranslucent fader = Fader();
@@ -119,7 +119,7 @@ public class RuntimeTweenTests : SceneTest {
 		fader.TranslucentOut(false, true, 2f);
 		Frames(3);
 		Assert.Equal(0.4f, _sprite.color.a, 3);
-		Assert.Equal(0.4f, _label.alpha, 3);
+		Assert.Equal(0.4f, _nguiSprite.alpha, 3);
 		Assert.Equal(0.4f, _material.color.a, 3);
 		Frames(3);
 		Assert.Equal(0f, _sprite.color.a);
@@ -139,12 +139,12 @@ public class RuntimeTweenTests : SceneTest {
 	[InlineData(-2f, 1f, 0.6f, 0f)]
 	public void AutomaticFadeRunsOverItsTime(float speed, float from, float between, float to) {
 		RuntimeTranslucent fader = Fader(speed, true);
-		Assert.Equal(from, _label.alpha);
+		Assert.Equal(from, _nguiSprite.alpha);
 		Frames(2);
-		Assert.Equal(between, _label.alpha, 3);
+		Assert.Equal(between, _nguiSprite.alpha, 3);
 		Assert.True(fader.playing);
 		Frames(4);
-		Assert.Equal(to, _label.alpha);
+		Assert.Equal(to, _nguiSprite.alpha);
 		Assert.False(fader.playing);
 	}
 }

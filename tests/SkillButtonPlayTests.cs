@@ -38,7 +38,7 @@ public class SkillButtonPlayTests : SceneTest {
 		return button;
 	}
 
-	// Job 25: fills and pulses with charge, shows the full effects, and fires and empties on a click.
+	// Fills and pulses with charge, shows the full effects, and fires and empties on a click.
 	[Fact]
 	public void ChargeButtonFillsThenFires() {
 		SkillButtonCharge button = ChargeButton();
@@ -111,7 +111,7 @@ public class SkillButtonPlayTests : SceneTest {
 		return button;
 	}
 
-	// Job 25: counts down once started (seconds rounded up, fill), is ready at zero, fires and starts over.
+	// Counts down once started (seconds rounded up, fill), is ready at zero, fires and starts over.
 	[Fact]
 	public void CoolTimeButtonCountsDownThenFires() {
 		SkillButtonCoolTime button = CoolTimeButton(10f, 4f, true);
