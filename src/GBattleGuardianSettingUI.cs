@@ -163,8 +163,8 @@ public class GBattleGuardianSettingUI : MonoBehaviour {
         int cnt = SingletonBase<GuardianBattleManager>.Instance.ownDropObjectIDList.size;
         if(0 < cnt) {
             int index = Random.Range(0, cnt);
-            string guid = SingletonBase<GuardianBattleManager>.Instance.ownDropObjectIDList[index];
-            TableDataDef.GuardianBattleDropObjectData data = SingletonBase<DataManager>.Instance.guardianBattleDropObjectTable[guid];
+            string dropObjectID = SingletonBase<GuardianBattleManager>.Instance.ownDropObjectIDList[index];
+            TableDataDef.GuardianBattleDropObjectData data = SingletonBase<DataManager>.Instance.guardianBattleDropObjectTable[dropObjectID];
             GameUIScript.Instance.gBattleSettingUI.dropObjectSetting.ChangeDropObject(data);
         }
 
